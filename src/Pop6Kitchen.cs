@@ -1,5 +1,4 @@
 using DG.Tweening;
-using TigerForge;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -858,7 +858,7 @@ public class AdUtil : MonoBehaviour
 
         callbackQueue.Enqueue(() =>
         {
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10, () =>
             {
                 LoadAdmobInter();
             });
@@ -876,7 +876,7 @@ public class AdUtil : MonoBehaviour
 
         callbackQueue.Enqueue(() =>
         {
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10, () =>
             {
                 //重新加载广告
                 LoadAdmobInter();
@@ -902,7 +902,7 @@ public class AdUtil : MonoBehaviour
 
         callbackQueue.Enqueue(() =>
         {
-            DelayCallAction.Instance.DelayStart(15, () =>
+            CoroutineManager.Instance.DelayStart(15, () =>
             {
                 //重新加载广告
                 m_MobRectBanner.LoadAd(CreateAdRequest());
@@ -927,7 +927,7 @@ public class AdUtil : MonoBehaviour
 
         callbackQueue.Enqueue(() =>
         {
-            DelayCallAction.Instance.DelayStart(20, () =>
+            CoroutineManager.Instance.DelayStart(20, () =>
             {
                 //重新加载广告
                 m_MobBannerView.LoadAd(CreateAdRequest());
@@ -952,7 +952,7 @@ public class AdUtil : MonoBehaviour
         isLoadAdmobVideoAd = false;
         callbackQueue.Enqueue(() =>
         {
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10, () =>
             {
                 handleFinished = null;
                 RequestRewardBasedVideo();
@@ -967,7 +967,7 @@ public class AdUtil : MonoBehaviour
         isLoadAdmobVideoAd = false;
         callbackQueue.Enqueue(() =>
         {
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10, () =>
             {
                 handleFinished = null;
                 RequestRewardBasedVideo();
@@ -988,7 +988,7 @@ public class AdUtil : MonoBehaviour
                 handleFinished(true);
             }
             handleFinished = null;
-            DelayCallAction.Instance.DelayStart(10, () =>
+            CoroutineManager.Instance.DelayStart(10, () =>
             {
                 RequestRewardBasedVideo();
             });

@@ -57,7 +57,7 @@ public class IAPManager
     /// <summary>
     /// Unity iap IStoreController
     /// </summary>
-    private UnityEngine.Purchasing.IStoreController m_controller;
+    internal UnityEngine.Purchasing.IStoreController m_controller;
     private UnityEngine.Purchasing.IExtensionProvider m_extensions;
 
     public IAPManager()

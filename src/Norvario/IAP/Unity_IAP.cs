@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Extension;
 
 namespace UnityEngine.Purchasing
 {
@@ -67,6 +66,7 @@ namespace UnityEngine.Purchasing
             Debug.Log("===================内购 初始成功==========================");
 
             m_controller = controller;
+            IAPManager.Instance.m_controller = controller;
             m_extensions = extensions;
         }
 
@@ -86,7 +86,7 @@ namespace UnityEngine.Purchasing
             IAPItem item = m_IAPConfig.GetIAPItemByProductID(ProductID);
             BuyResult(true, item.ID);
             IAPLoading.Instance.StopLoading();
-            DelayCallAction.Instance.RemoveCoroutine("UnityPurchaseFailed");
+            CoroutineManager.Instance.RemoveCoroutine("UnityPurchaseFailed");
             return PurchaseProcessingResult.Complete;///成功处理
         }
 
@@ -99,7 +99,7 @@ namespace UnityEngine.Purchasing
         {
             BuyResult(false,buyIapitem.ID);
             IAPLoading.Instance.StopLoading();
-            DelayCallAction.Instance.RemoveCoroutine("UnityPurchaseFailed");
+            CoroutineManager.Instance.RemoveCoroutine("UnityPurchaseFailed");
         }
 
 
@@ -108,12 +108,12 @@ namespace UnityEngine.Purchasing
         /// </summary>
         public void BuyProduct(IAPItem iapitem, System.Action<bool, int> paySuccess)
         {
-            DelayCallAction.Instance.RemoveCoroutine("UnityPurchaseFailed");
+            CoroutineManager.Instance.RemoveCoroutine("UnityPurchaseFailed");
             buyIapitem = iapitem;
             OnPaySuccess = paySuccess;
             IAPLoading.Instance.StartLoading();
             m_controller.InitiatePurchase(iapitem.Product_ID);
-            DelayCallAction.Instance.AddCoroutine("UnityPurchaseFailed", PurchaseFailed(30));
+            CoroutineManager.Instance.AddCoroutine("UnityPurchaseFailed", PurchaseFailed(30));
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace UnityEngine.Purchasing
         {
             m_RestoreCall = restoreCall;
             IAPLoading.Instance.StartLoading();
-            DelayCallAction.Instance.AddCoroutine("UnityPurchaseFailed", RestoreFailed(15));
+            CoroutineManager.Instance.AddCoroutine("UnityPurchaseFailed", RestoreFailed(15));
             m_extensions.GetExtension<IAppleExtensions>().RestoreTransactions(result => {
                 IAPLoading.Instance.StopLoading();
                 if (m_RestoreCall != null)

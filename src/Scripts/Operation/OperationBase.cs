@@ -1,5 +1,4 @@
 using UnityEngine;
-using TigerForge;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 

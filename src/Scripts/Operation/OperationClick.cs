@@ -1,4 +1,3 @@
-using TigerForge;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -122,7 +122,7 @@ public class Window_CW : WindowBase
             else
             {
                 WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).GoShopYes(
-                    WindowManager.Instance.GetWindow<Window_Store>(WindowName.Window_Store).m_CloseCallBack = () =>
+                    () =>
                     {
                         WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowSkip(Num, YesCallBack, CancelCallBack);
                     });

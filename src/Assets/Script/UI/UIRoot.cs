@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections;
-using UnityEngine.SceneManagement;
 using DG.Tweening;
 using System.Collections.Generic;
 

@@ -130,7 +130,7 @@ public class Mission7 : MissionBase
         }
         else
         {
-            Item itemInfo = GameDataManager.GetItemInfo("M7Key");
+            ItemInfo itemInfo = GameDataManager.GetItemInfo("M7Key");
             this.m_Bag.GetItem(itemInfo, true);
             SoundManager.Instance.PlayEffect(SoundName.effect_pickup);
             this.m_Key.enabled = false;
@@ -143,7 +143,7 @@ public class Mission7 : MissionBase
     {
         if (this.m_Cats1[0].activeInHierarchy)
         {
-            Item itemInfo = GameDataManager.GetItemInfo("M7Umbrealla");
+            ItemInfo itemInfo = GameDataManager.GetItemInfo("M7Umbrealla");
             this.m_Bag.GetItem(itemInfo, true);
             SoundManager.Instance.PlayEffect(SoundName.effect_pickup);
             this.m_GetUmbrealla.enabled = false;
@@ -186,7 +186,7 @@ public class Mission7 : MissionBase
     {
         if (this.m_Cats1[0].activeInHierarchy)
         {
-            Item itemInfo = GameDataManager.GetItemInfo("M7Rocker");
+            ItemInfo itemInfo = GameDataManager.GetItemInfo("M7Rocker");
             this.m_Bag.GetItem(itemInfo, true);
             this.m_GetRockerTrigger.raycastTarget = false;
             this.m_GetRocker.enabled = false;
@@ -201,7 +201,7 @@ public class Mission7 : MissionBase
     {
         if (this.m_Cats1[2].activeInHierarchy)
         {
-            Item itemInfo = GameDataManager.GetItemInfo("M7Pen");
+            ItemInfo itemInfo = GameDataManager.GetItemInfo("M7Pen");
             this.m_Bag.GetItem(itemInfo, true);
             SoundManager.Instance.PlayEffect(SoundName.effect_pickup);
             this.m_Pen.enabled = false;
@@ -706,7 +706,7 @@ public class Mission7 : MissionBase
                         this.m_Cylider.color = Color.clear;
                         this.m_Cats2[3].SetActive(false);
                         this.m_Time = 20;
-                        Item itemInfo = GameDataManager.GetItemInfo("M7Block");
+                        ItemInfo itemInfo = GameDataManager.GetItemInfo("M7Block");
                         this.m_Bag.GetItem(itemInfo, true);
                         SoundManager.Instance.PlayEffect(SoundName.effect_pickup);
                         UIRoot.Instance.m_LoadingBg.raycastTarget = false;
@@ -759,7 +759,7 @@ public class Mission7 : MissionBase
     {
         if (this.m_Cats2[1].activeInHierarchy)
         {
-            Item itemInfo = GameDataManager.GetItemInfo("M7Pillow");
+            ItemInfo itemInfo = GameDataManager.GetItemInfo("M7Pillow");
             this.m_Bag.GetItem(itemInfo, true);
             SoundManager.Instance.PlayEffect(SoundName.effect_pickup);
             this.m_GetPillow.enabled = false;
@@ -774,7 +774,7 @@ public class Mission7 : MissionBase
     {
         if (this.m_Cats2[1].activeInHierarchy)
         {
-            Item itemInfo = GameDataManager.GetItemInfo("M7Handle");
+            ItemInfo itemInfo = GameDataManager.GetItemInfo("M7Handle");
             this.m_Bag.GetItem(itemInfo, true);
             SoundManager.Instance.PlayEffect(SoundName.effect_pickup);
             this.m_GetHandle.enabled = false;
@@ -794,7 +794,7 @@ public class Mission7 : MissionBase
     {
         if (this.m_Cats2[1].activeInHierarchy)
         {
-            Item itemInfo = GameDataManager.GetItemInfo("M7Nail");
+            ItemInfo itemInfo = GameDataManager.GetItemInfo("M7Nail");
             this.m_Bag.GetItem(itemInfo, true);
             SoundManager.Instance.PlayEffect(SoundName.effect_pickup);
             this.m_GetNail.enabled = false;

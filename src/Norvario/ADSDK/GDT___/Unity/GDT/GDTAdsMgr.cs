@@ -50,7 +50,7 @@ public class GDTAdsMgr : MonoBehaviour
         if (!ExtendClass.IsNull(AdConst.GDT_AppId))
         {
             GDTAD.init(AdConst.GDT_AppId, AdConst.GDT_BannerAdId, AdConst.GDT_CubeAdId, AdConst.GDT_InterestitialId);
-            DelayCallAction.Instance.DelayStart(1f, () =>
+            CoroutineManager.Instance.DelayStart(1f, () =>
             {
                 LoadInterteristalAd();
                 LoadCubeAd();

@@ -1,0 +1,9 @@
+namespace Norvario.SDK
+{
+	//通知名
+	public enum NotificationName
+	{
+		RefreshLanguage,
+		RefreshPrice
+	}
+}

@@ -1,0 +1,160 @@
+// Stand-in for UnityEngine (Unity engine), headless: Time, Debug, Application, Screen, Input, PlayerPrefs, JsonUtility.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal static double s_Time, s_Real;
+        public static float deltaTime { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
+        public static float time { get { return (float)s_Time; } }
+        public static float realtimeSinceStartup { get { return (float)s_Real; } }
+        public static int frameCount { get; internal set; }
+        public static float timeScale { get; set; } = 1;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Print(message?.ToString() ?? "Null"); }
+        public static void LogFormat(string format, params object[] args) { Print(string.Format(format, args)); }
+        public static void LogWarning(object message) { Print("Warning: " + (message?.ToString() ?? "Null")); }
+        public static void LogError(object message) { Print("Error: " + (message?.ToString() ?? "Null")); }
+        public static void LogException(Exception exception) { Print("Exception: " + exception); }
+        static void Print(string line)
+        {
+            StandIn.Logs.Add(line);
+            Console.WriteLine(line);
+        }
+    }
+
+    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
+        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
+        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
+        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+    }
+
+    public static class Application
+    {
+        static string s_PersistentDataPath;
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+        // 宿主/测试可改；改后 PlayerPrefs 从新目录重新读取
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (s_PersistentDataPath == null) s_PersistentDataPath = Path.Combine(Path.GetTempPath(), "StandIn", "persistentData");
+                Directory.CreateDirectory(s_PersistentDataPath);
+                return s_PersistentDataPath;
+            }
+            set { s_PersistentDataPath = value; PlayerPrefs.s_Data = null; }
+        }
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+    }
+
+    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+
+    public static class Screen
+    {
+        public static int width { get { return 640; } }
+        public static int height { get { return 1136; } }
+        public static float dpi { get { return 160; } }
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+    }
+
+    // 由 StandIn.SetMouse 设置，下一帧开始时生效
+    public static class Input
+    {
+        internal static Vector2 s_NextPosition;
+        internal static bool s_NextDown, s_Down, s_WasDown;
+        public static Vector3 mousePosition { get; internal set; }
+        public static bool GetMouseButton(int button) { return button == 0 && s_Down; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down && !s_WasDown; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && !s_Down && s_WasDown; }
+        internal static void Frame() { s_WasDown = s_Down; s_Down = s_NextDown; mousePosition = s_NextPosition; }
+    }
+
+    // 内存字典，每次改动写到 persistentDataPath/PlayerPrefs.json
+    public static class PlayerPrefs
+    {
+        internal class Data
+        {
+            public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
+            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
+            public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
+        }
+        internal static Data s_Data;
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+        static Data D
+        {
+            get
+            {
+                if (s_Data == null) s_Data = File.Exists(FilePath) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(FilePath)) : new Data();
+                return s_Data;
+            }
+        }
+
+        public static int GetInt(string key, int defaultValue = 0) { return D.Ints.TryGetValue(key, out var v) ? v : defaultValue; }
+        public static float GetFloat(string key, float defaultValue = 0) { return D.Floats.TryGetValue(key, out var v) ? v : defaultValue; }
+        public static string GetString(string key, string defaultValue = "") { return D.Strings.TryGetValue(key, out var v) ? v : defaultValue; }
+        public static void SetInt(string key, int value) { DeleteKey(key); D.Ints[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { DeleteKey(key); D.Floats[key] = value; Save(); }
+        public static void SetString(string key, string value) { DeleteKey(key); D.Strings[key] = value; Save(); }
+        public static bool HasKey(string key) { return D.Ints.ContainsKey(key) || D.Floats.ContainsKey(key) || D.Strings.ContainsKey(key); }
+        public static void DeleteKey(string key) { D.Ints.Remove(key); D.Floats.Remove(key); D.Strings.Remove(key); Save(); }
+        public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(D)); }
+    }
+
+    public static class JsonUtility
+    {
+        static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions { IncludeFields = true };
+        public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), s_Options); }
+        public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_Options); }
+        public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, s_Options); }
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
+            using (var doc = JsonDocument.Parse(json))
+                foreach (var p in doc.RootElement.EnumerateObject())
+                {
+                    var f = objectToOverwrite.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (f != null) f.SetValue(objectToOverwrite, p.Value.Deserialize(f.FieldType, s_Options));
+                }
+        }
+    }
+
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = screenPoint - (Vector2)rect.position;
+            return true;
+        }
+    }
+
+    // 只在 Android 上用到；这里不是 Android，调用都返回默认值
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args) { }
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) { return default(T); }
+        public void CallStatic(string methodName, params object[] args) { }
+        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public T GetStatic<T>(string fieldName) { return default(T); }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

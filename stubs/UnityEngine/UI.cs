@@ -1,0 +1,149 @@
+// Stand-in for UnityEngine.UI, UnityEngine.EventSystems and UnityEngine.Events (Unity uGUI), headless: nothing renders.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    [Serializable]
+    public class UnityEvent
+    {
+        readonly List<UnityAction> m_Calls = new List<UnityAction>();
+        public void AddListener(UnityAction call) { m_Calls.Add(call); }
+        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
+        public void RemoveAllListeners() { m_Calls.Clear(); }
+        public void Invoke()
+        {
+            foreach (var call in m_Calls.ToArray())
+                try { call(); } catch (Exception e) { Engine.Catch(e); }
+        }
+        // Instantiate 时像持久调用一样复制：指向被克隆对象的监听改指向克隆体
+        internal UnityEvent Clone(Dictionary<Object, Object> map)
+        {
+            var e = new UnityEvent();
+            foreach (var call in m_Calls)
+                e.m_Calls.Add(call.Target is Object o && map.TryGetValue(o, out var n)
+                    ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), n, call.Method) : call);
+            return e;
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position, delta;
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+    }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+        public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick((PointerEventData)d);
+        public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, d) => h.OnBeginDrag((PointerEventData)d);
+        public static readonly EventFunction<IDragHandler> dragHandler = (h, d) => h.OnDrag((PointerEventData)d);
+        public static readonly EventFunction<IEndDragHandler> endDragHandler = (h, d) => h.OnEndDrag((PointerEventData)d);
+
+        // 交给目标上每个启用的处理组件；有人处理就返回 true
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            if (target == null) return false;
+            bool handled = false;
+            foreach (var c in target.m_Components.ToArray())
+            {
+                if (!(c is T h) || c is Behaviour b && !b.isActiveAndEnabled) continue;
+                handled = true;
+                try { functor(h, eventData); } catch (Exception e) { Engine.Catch(e); }
+            }
+            return handled;
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+        public RectTransform rectTransform { get { return (RectTransform)transform; } }
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        [SerializeField] float m_FillAmount = 1;
+        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
+        // 没有贴图尺寸，无事可做
+        public void SetNativeSize() { }
+    }
+
+    public class Text : Graphic
+    {
+        [SerializeField] string m_Text = "";
+        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        // 每行 30
+        public float preferredHeight { get { return m_Text.Length == 0 ? 0 : m_Text.Split('\n').Length * 30; } }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public UnityEvent onClick = new UnityEvent();
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (isActiveAndEnabled && interactable) onClick.Invoke();
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
+        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
+        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
+        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); } }
+    }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public Vector2 referenceResolution = new Vector2(800, 600);
+        public float matchWidthOrHeight;
+    }
+
+    // 不渲染，射线什么也碰不到
+    public class GraphicRaycaster : UIBehaviour
+    {
+        public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
+    }
+}

@@ -1,0 +1,46 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// 每个测试：新的引擎、新的存档目录，然后像宿主那样启动游戏，停在开始界面
+/// </summary>
+public abstract class GameTest
+{
+    protected readonly string m_DataPath;
+
+    protected GameTest()
+    {
+        StandIn.Reset();
+        m_DataPath = Directory.CreateTempSubdirectory("cats").FullName;
+        Application.persistentDataPath = m_DataPath;
+        Program.Boot();
+        StandIn.Run(0.5f);
+    }
+
+    protected static Window_Bag Bag
+    {
+        get { return WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag); }
+    }
+
+    protected static T Window<T>(WindowName Name) where T : WindowBase
+    {
+        return WindowManager.Instance.GetWindow<T>(Name);
+    }
+
+    protected static void Click(Component c)
+    {
+        ExecuteEvents.Execute(c.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+    }
+
+    protected static void Drag(Component c, Vector2 Delta)
+    {
+        PointerEventData data = new PointerEventData(EventSystem.current) { delta = Delta };
+        ExecuteEvents.Execute(c.gameObject, data, ExecuteEvents.beginDragHandler);
+        ExecuteEvents.Execute(c.gameObject, data, ExecuteEvents.dragHandler);
+        ExecuteEvents.Execute(c.gameObject, data, ExecuteEvents.endDragHandler);
+    }
+}
