@@ -33,6 +33,19 @@ public static class Program
         bag.m_BagItemPrefab = Resources.Load<GameObject>("BagItem");
         bag.m_FloatingPrefab = StandIn.Prefab("Floating", typeof(Image));
 
+        Window_Store store = StandIn.Prefab("Window_Store", typeof(Window_Store)).GetComponent<Window_Store>();
+        store.m_StoreItems = new StoreItemTest[4];
+        for (int i = 0; i < store.m_StoreItems.Length; i++)
+        {
+            GameObject item = Child(store.gameObject, "Product" + (i + 1));
+            item.AddComponent<Button>();
+            Child(item, "TitleText").AddComponent<Text>();
+            Child(item, "MoneyText").AddComponent<Text>();
+            store.m_StoreItems[i] = item.AddComponent<StoreItemTest>();
+            store.m_StoreItems[i].m_ID = i + 1;
+        }
+        StandIn.Fill(store);
+
         GameObject root = new GameObject("UIRoot");
         root.AddComponent<Canvas>();
         root.AddComponent<CanvasScaler>().referenceResolution = new Vector2(640, 1136);
