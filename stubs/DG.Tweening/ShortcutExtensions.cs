@@ -50,11 +50,13 @@ namespace DG.Tweening
         // 只动欧拉角: Fast 走最短的路, FastBeyond360 照给的值, LocalAxisAdd 在 localEulerAngles 上加
         static Tweener Rotate(Transform target, Vector3 endValue, float duration, RotateMode mode, bool local)
         {
-            local |= mode == RotateMode.LocalAxisAdd;
             return DOTween.To(target, duration, () =>
             {
+                // LocalAxisAdd 每帧只加增量，同时进行的几个加法会叠加
+                float last = 0;
+                if (mode == RotateMode.LocalAxisAdd) return p => { target.localEulerAngles += endValue * (p - last); last = p; };
                 Vector3 s = local ? target.localEulerAngles : target.eulerAngles;
-                Vector3 e = mode == RotateMode.LocalAxisAdd ? s + endValue : endValue;
+                Vector3 e = endValue;
                 if (mode == RotateMode.Fast)
                 {
                     s = e - new Vector3(Shortest(e.x - s.x), Shortest(e.y - s.y), Shortest(e.z - s.z));

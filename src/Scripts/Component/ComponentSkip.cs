@@ -23,7 +23,7 @@ public class ComponentSkip : MonoBehaviour
 
     private void OnEnable()
     {
-        WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).ShowSkip(3, m_SkipID, () => {
+        WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag).ShowSkip(m_Consume, m_SkipID, () => {
             PlayerPrefs.SetInt(m_SkipID, 1);
             m_Lock.LockOpen();
         });
