@@ -15,6 +15,10 @@ public abstract class GameTest
     protected GameTest()
     {
         StandIn.Reset();
+        // 新的一局: SDK 常驻物体上的旧 AdUtil 换掉（它挂在广告单例上的回调随之失效）
+        AdUtil old = NorvarioSDK.Instance.GetComponent<AdUtil>();
+        if (old != null)
+            Object.Destroy(old);
         m_DataPath = Directory.CreateTempSubdirectory("cats").FullName;
         Application.persistentDataPath = m_DataPath;
         Program.Boot();

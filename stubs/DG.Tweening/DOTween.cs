@@ -41,7 +41,9 @@ namespace DG.Tweening
                 Tween t = s_Tweens[i];
                 if (!t.m_Killed && t.m_Owner == null)
                 {
-                    t.Update(deltaTime);
+                    // 安全模式: 出错的 tween 记下并杀掉, 游戏继续
+                    try { t.Update(deltaTime); }
+                    catch (System.Exception e) { t.m_Killed = true; UnityEngine.Engine.Catch(e); }
                 }
             }
             s_Tweens.RemoveAll(t => t.m_Killed || t.m_Owner != null);

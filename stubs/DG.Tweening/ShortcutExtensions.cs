@@ -13,11 +13,6 @@ namespace DG.Tweening
             return DOTween.To(target, duration, () => { Vector3 s = target.localScale; return p => target.localScale = s + (endValue - s) * p; });
         }
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
-        }
-
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             return DOTween.To(target, duration, () => { Vector3 s = target.position; return p => target.position = s + (endValue - s) * p; });

@@ -151,8 +151,7 @@ namespace DG.Tweening
             }
             catch (Exception e)
             {
-                StandIn.Exceptions.Add(e);
-                Debug.LogException(e);
+                Engine.Catch(e);
             }
         }
     }

@@ -21,7 +21,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Print(message?.ToString() ?? "Null"); }
-        public static void LogFormat(string format, params object[] args) { Print(string.Format(format, args)); }
         public static void LogWarning(object message) { Print("Warning: " + (message?.ToString() ?? "Null")); }
         public static void LogError(object message) { Print("Error: " + (message?.ToString() ?? "Null")); }
         public static void LogException(Exception exception) { Print("Exception: " + exception); }
@@ -78,8 +77,6 @@ namespace UnityEngine
         internal static Vector2 s_NextPosition;
         internal static bool s_NextDown, s_Down, s_WasDown;
         public static Vector3 mousePosition { get; internal set; }
-        public static bool GetMouseButton(int button) { return button == 0 && s_Down; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down && !s_WasDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && !s_Down && s_WasDown; }
         internal static void Frame() { s_WasDown = s_Down; s_Down = s_NextDown; mousePosition = s_NextPosition; }
     }
@@ -87,31 +84,19 @@ namespace UnityEngine
     // 内存字典，每次改动写到 persistentDataPath/PlayerPrefs.json
     public static class PlayerPrefs
     {
-        internal class Data
-        {
-            public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
-        }
-        internal static Data s_Data;
+        internal static Dictionary<string, int> s_Data;
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
-        static Data D
+        static Dictionary<string, int> D
         {
             get
             {
-                if (s_Data == null) s_Data = File.Exists(FilePath) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(FilePath)) : new Data();
+                if (s_Data == null) s_Data = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(FilePath)) : new Dictionary<string, int>();
                 return s_Data;
             }
         }
 
-        public static int GetInt(string key, int defaultValue = 0) { return D.Ints.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0) { return D.Floats.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return D.Strings.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static void SetInt(string key, int value) { DeleteKey(key); D.Ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { DeleteKey(key); D.Floats[key] = value; Save(); }
-        public static void SetString(string key, string value) { DeleteKey(key); D.Strings[key] = value; Save(); }
-        public static bool HasKey(string key) { return D.Ints.ContainsKey(key) || D.Floats.ContainsKey(key) || D.Strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { D.Ints.Remove(key); D.Floats.Remove(key); D.Strings.Remove(key); Save(); }
+        public static int GetInt(string key, int defaultValue = 0) { return D.TryGetValue(key, out var v) ? v : defaultValue; }
+        public static void SetInt(string key, int value) { D[key] = value; Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(D)); }
     }
 
@@ -121,15 +106,6 @@ namespace UnityEngine
         public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), s_Options); }
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_Options); }
         public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, s_Options); }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            using (var doc = JsonDocument.Parse(json))
-                foreach (var p in doc.RootElement.EnumerateObject())
-                {
-                    var f = objectToOverwrite.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (f != null) f.SetValue(objectToOverwrite, p.Value.Deserialize(f.FieldType, s_Options));
-                }
-        }
     }
 
     public static class RectTransformUtility

@@ -46,12 +46,6 @@ namespace UnityEngine
             for (double t = 0; t < seconds - 1e-6; t += dt) Step(dt);
         }
 
-        public static void Register(string name, Object asset)
-        {
-            Engine.s_Assets[name] = asset;
-            if (asset is GameObject go) { go.m_Asset = true; Engine.Sync(go); }
-        }
-
         // 场景外的资源对象：克隆进场景前不收 Awake/Start/Update
         public static GameObject Prefab(string name, params Type[] components)
         {
@@ -95,13 +89,6 @@ namespace UnityEngine
             Input.s_NextDown = down;
         }
 
-        // 给所有启用的行为发 OnApplicationPause
-        public static void Pause(bool paused)
-        {
-            foreach (var go in Engine.s_Objects.ToArray())
-                foreach (var c in go.m_Components.ToArray())
-                    if (c is Behaviour b && b.m_Live) Engine.Call(b, "OnApplicationPause", paused);
-        }
 
         public static void Reset()
         {

@@ -362,11 +362,6 @@ public class AdUtil : MonoBehaviour
 
         Debug.Log("AdMob 激励广告 初始化加载");
         m_AdmobRewardAd = RewardBasedVideoAd.Instance;
-        //AdUtil 常驻, 再次 Init 时先退订, 免得回调重复 (每次失败重载翻倍)
-        m_AdmobRewardAd.OnAdLoaded -= HandleRewardBasedVideoLoaded;
-        m_AdmobRewardAd.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
-        m_AdmobRewardAd.OnAdRewarded -= HandleRewardBasedVideoRewarded;
-        m_AdmobRewardAd.OnAdClosed -= HandleMobRewardClosed;
 
         m_AdmobRewardAd.OnAdLoaded += HandleRewardBasedVideoLoaded;
         m_AdmobRewardAd.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
