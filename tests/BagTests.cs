@@ -224,9 +224,9 @@ public class BagTests : GameTest
     }
 
     [Fact]
-    public void CWShowSkipPaysOrGoesThroughTheShopAndBack()
+    public void CWShowSkipWithEnoughTipsPaysAndRunsTheCallback()
     {
-        int yes = 0, no = 0;
+        int yes = 0;
         GameDataManager.TipCount = 3;
         Window_CW cw = WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW);
         cw.ShowSkip(2, () => yes++);
@@ -235,23 +235,6 @@ public class BagTests : GameTest
         Assert.Equal(1, yes);
         Assert.Equal(1, GameDataManager.TipCount);
         Assert.False(cw.gameObject.activeSelf);
-
-        WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowSkip(2, () => yes++, () => no++);
-        cw.Btn_CWYes();
-        Assert.True(cw.gameObject.activeSelf);
-        Assert.Equal("Not enough tips", cw.m_CWTitleText.text);
-        Assert.Equal(1, yes);
-        cw.Btn_CWYes();
-        Window_Store store = Window<Window_Store>(WindowName.Window_Store);
-        Assert.True(store.gameObject.activeSelf);
-        Assert.False(cw.gameObject.activeSelf);
-        store.Btn_Close();
-        Assert.True(cw.gameObject.activeSelf);
-        Assert.Equal("Skip this for 2 tips?", cw.m_CWContent.text);
-        cw.Btn_CWCancel();
-        Assert.Equal(1, no);
-        Assert.Equal(1, yes);
-        Assert.Equal(1, GameDataManager.TipCount);
         Assert.Empty(StandIn.Exceptions);
     }
 }

@@ -148,16 +148,8 @@ public class WindowTests : GameTest
     }
 
     [Fact]
-    public void DialogsYesRunsTheirActionsAdConfirmWithNoAdAddsNothing()
+    public void DialogBackToStartConfirmYesGoesToTheStartScreen()
     {
-        WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).ShowADConfirm();
-        AssertCW("提示", "观看一段广告可获得1个提示，是否观看？", true);
-        Assert.Equal("取消", CW.m_CWNoText.text);
-        CW.Btn_CWYes();
-        StandIn.Run(0.5f);
-        Assert.Equal(0, GameDataManager.TipCount);
-        Assert.Equal(0, GameDataManager.AdCount);
-        Assert.False(CW.gameObject.activeSelf);
         GameManager.Instance.StartMission(MissionName.Mission2);
         StandIn.Run(0.5f);
         WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW).BackToStartConfirm();

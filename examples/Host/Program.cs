@@ -95,7 +95,13 @@ public static class Program
         if (go == null || graphic != null && !graphic.raycastTarget)
             Console.WriteLine("nothing to click: " + name);
         else
-            ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        {
+            // 鼠标在物体处按下、松开，松开那一帧送出点击
+            StandIn.SetMouse(go.transform.position, true);
+            StandIn.Step();
+            StandIn.SetMouse(go.transform.position, false);
+            ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { position = go.transform.position }, ExecuteEvents.pointerClickHandler);
+        }
     }
 
     static void Call(Transform root, string target, string argument)
