@@ -72,6 +72,7 @@ public class SdkTests : GameTest
     [Fact]
     public void IAPManagerReadsConfigAndKeepsInstallTimeAcrossRuns()
     {
+        Assert.DoesNotContain(StandIn.Logs, l => l.Contains("存档损坏"));
         Assert.Equal(45, IAPManager.Instance.GetBuyNumByID(3));
         Assert.Equal(-1, IAPManager.Instance.GetBuyNumByID(9));
         long install = long.Parse(IAPManager.GetIAPSetttingData("InstallTime"));
@@ -108,6 +109,7 @@ public class SdkTests : GameTest
         UnityPurchasing.DeliverPaid("cat_coin1");
         StandIn.Run(31);
         IAPManager.Instance.RestoreTransaction();
+        StandIn.Run(16);
 
         UseIAP(IAPTYPE.AiBei);
         IAPManager.Instance.BuyProduct(2, pay);
@@ -136,6 +138,20 @@ public class SdkTests : GameTest
         StandIn.Run(10);
         Assert.False(promotion.gameObject.activeSelf);
         Assert.True(item.gameObject.activeSelf);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void StorePricesRefreshOnceUnityIAPIsSetUp()
+    {
+        UseIAP(IAPTYPE.AiBei);
+        Window_Store store = WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store);
+        StandIn.Run(0.1f);
+        Text price = store.m_StoreItems[2].transform.Find("MoneyText").GetComponent<Text>();
+        Assert.Equal("12元", price.text);
+        UseIAP(IAPTYPE.GoogleAndIos);
+        //商店不知道价格
+        Assert.Equal("元", price.text);
         Assert.Empty(StandIn.Exceptions);
     }
 

@@ -222,4 +222,24 @@ public class StartTests : GameTest
         Assert.False(UIRoot.Instance.m_TopText.enabled);
         Assert.Empty(StandIn.Exceptions);
     }
+
+    [Fact]
+    public void TheAppPausedOpensThePauseWindowButNotDuringAPurchase()
+    {
+        StandIn.Pause(true);
+        StandIn.Pause(false);
+        Window_Pause pause = Window<Window_Pause>(WindowName.Window_Pause);
+        Assert.True(pause.gameObject.activeSelf);
+        pause.Close();
+        NorvarioSDK.Instance.m_IAPtype = IAPTYPE.GoogleAndIos;
+        IAPManager.Instance.Init();
+        IAPManager.Instance.BuyProduct(1, (paid, r) => { });
+        StandIn.Pause(true);
+        Assert.False(pause.gameObject.activeSelf);
+        StandIn.Run(0.1f);
+        StandIn.Pause(true);
+        Assert.True(pause.gameObject.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Empty(StandIn.Exceptions);
+    }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Xunit;
 
 public class WindowTests : GameTest
@@ -148,6 +149,21 @@ public class WindowTests : GameTest
     }
 
     [Fact]
+    public void ResultAndPausePromotionsOpenTheStoreOfTheirPicture()
+    {
+        Window_Result result = WindowManager.Instance.OpenWindow<Window_Result>(WindowName.Window_Result);
+        Window_Pause pause = WindowManager.Instance.OpenWindow<Window_Pause>(WindowName.Window_Pause);
+        result.Btn_AdClick();
+        pause.Btn_AdClick();
+        foreach (Image ad in new[] { result.m_MedAd, pause.m_MedAd })
+        {
+            Assert.Contains(ad.sprite, AdManager.Instance.m_CenterBannerSprite);
+            Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.norvario." + ad.sprite.name + ".ggplay", StandIn.Logs);
+        }
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
     public void DialogBackToStartConfirmYesGoesToTheStartScreen()
     {
         GameManager.Instance.StartMission(MissionName.Mission2);
@@ -191,6 +207,17 @@ public class WindowTests : GameTest
         Assert.Equal(1, GameDataManager.Language);
         Assert.Equal("简体中文", setting.m_LanguageText.text);
         Assert.Equal("连接失败", CW.m_CWTitleText.text);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void SettingLanguageLeavesATitleSetDirectlySinceAsItIs()
+    {
+        GameDataManager.UseTip(1, true);
+        Bag.Btn_Home();
+        WindowManager.Instance.OpenWindow<Window_Setting>(WindowName.Window_Setting).Btn_LanguageClick();
+        Assert.Equal("", CW.m_CWTitleText.text);
+        Assert.Equal("Back to the title screen? Progress in this level will be lost.", CW.m_CWContent.text);
         Assert.Empty(StandIn.Exceptions);
     }
 }

@@ -1,5 +1,5 @@
 // The host's part: builds the root object, registers what the prefabs must hold beyond blank placeholders,
-// drives the frame loop and reads typed lines (click NAME | call TYPE.METHOD [int] | wait SECONDS | quit).
+// drives the frame loop and reads typed lines (click NAME | call TYPE.METHOD [int] | wait SECONDS | pause | resume | quit).
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -82,8 +82,10 @@ public static class Program
                 Click(game.transform, words[1]);
             else if (words[0] == "call" && words.Length > 1)
                 Call(game.transform, words[1], words.Length > 2 ? words[2] : null);
+            else if (words[0] == "pause" || words[0] == "resume")
+                StandIn.Pause(words[0] == "pause");
             else
-                Console.WriteLine("? click NAME | call TYPE.METHOD [int] | wait SECONDS | quit");
+                Console.WriteLine("? click NAME | call TYPE.METHOD [int] | wait SECONDS | pause | resume | quit");
             StandIn.Step();
         }
     }

@@ -43,6 +43,17 @@ public class GameManager : MonoBehaviour
         StartMission(MissionName.MissionBegin);
     }
 
+    /// <summary>
+    /// 切到后台时打开暂停界面（由界面自己的按钮关闭）
+    /// </summary>
+    void OnApplicationPause(bool pause)
+    {
+        if (pause && AdManager.Instance.CanShowPause())
+        {
+            WindowManager.Instance.OpenWindow<Window_Pause>(WindowName.Window_Pause);
+        }
+    }
+
     public void GameTimeScale(float Scale)
     {
         Time.timeScale = Scale;

@@ -104,7 +104,8 @@ namespace UnityEngine
     {
         static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions { IncludeFields = true };
         public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), s_Options); }
-        public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_Options); }
+        // 同 Unity: 空的 json 给 null
+        public static T FromJson<T>(string json) { return string.IsNullOrEmpty(json) ? default(T) : JsonSerializer.Deserialize<T>(json, s_Options); }
         public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, s_Options); }
     }
 

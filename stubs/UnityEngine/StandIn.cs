@@ -83,6 +83,14 @@ namespace UnityEngine
             return type == typeof(GameObject) ? go : go.AddComponent(type);
         }
 
+        // 应用切到后台 / 回到前台：每个活着的 MonoBehaviour 收到 OnApplicationPause
+        public static void Pause(bool pause)
+        {
+            foreach (var go in Engine.s_Objects.ToArray())
+                foreach (var c in go.m_Components.ToArray())
+                    if (c is MonoBehaviour b && b.m_Live) Engine.Call(b, "OnApplicationPause", pause);
+        }
+
         public static void SetMouse(Vector2 position, bool down)
         {
             Input.s_NextPosition = position;

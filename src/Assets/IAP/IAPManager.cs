@@ -225,6 +225,7 @@ public class IAPManager
 
     private void BuyResult(bool IsSucc, int ID)
     {
+        m_IsPurchasing = false;
         IAPItem item = IAP_Config.GetIAPItemByID(ID);
         if (OnPaySuccess != null)
         {     

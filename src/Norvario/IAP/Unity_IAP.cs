@@ -68,6 +68,7 @@ namespace UnityEngine.Purchasing
             m_controller = controller;
             IAPManager.Instance.m_controller = controller;
             m_extensions = extensions;
+            Norvario.SDK.NotificationCenter.Instance.DoNotificationCenter(Norvario.SDK.NotificationName.RefreshPrice);
         }
 
         void IStoreListener.OnInitializeFailed(InitializationFailureReason error)
@@ -126,6 +127,7 @@ namespace UnityEngine.Purchasing
             CoroutineManager.Instance.AddCoroutine("UnityPurchaseFailed", RestoreFailed(15));
             m_extensions.GetExtension<IAppleExtensions>().RestoreTransactions(result => {
                 IAPLoading.Instance.StopLoading();
+                CoroutineManager.Instance.RemoveCoroutine("UnityPurchaseFailed");
                 if (m_RestoreCall != null)
                 {
                     m_RestoreCall(result);

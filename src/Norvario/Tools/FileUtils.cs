@@ -7,11 +7,12 @@ using UnityEngine;
 public class FileUtils
 {
     /// <summary>
-    /// 读取文件, 文件不存在时抛出异常
+    /// 读取文件, 文件不存在时返回 null
     /// </summary>
     public static string ReadFile(string name)
     {
-        return File.ReadAllText(Path.Combine(Application.persistentDataPath, name));
+        string path = Path.Combine(Application.persistentDataPath, name);
+        return File.Exists(path) ? File.ReadAllText(path) : null;
     }
 
     public static void WriteFile(string name, string text)

@@ -70,7 +70,13 @@ public class LanguageManager
     {
         foreach (KeyValuePair<Text, TextID> pair in m_TextIDs)
         {
-            pair.Key.text = GetText(((int)pair.Value).ToString());
+            string[] texts = m_Texts[((int)pair.Value).ToString()];
+            //之后被直接改过的文本不再刷新
+            if (System.Array.IndexOf(texts, pair.Key.text, 1) > 0)
+            {
+                pair.Key.text = texts[GameDataManager.Language];
+            }
         }
+        Norvario.SDK.NotificationCenter.Instance.DoNotificationCenter(Norvario.SDK.NotificationName.RefreshLanguage);
     }
 }

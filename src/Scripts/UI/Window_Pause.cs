@@ -18,6 +18,8 @@ public class Window_Pause : WindowBase
         GameManager.Instance.GameTimeScale(0);
         AdManager.Instance.HideBannerAd();
         AdManager.Instance.ShowClueAd(false);
+        m_AdIndex = new System.Random().Next(0, AdManager.Instance.m_CenterBannerSprite.Length);
+        m_MedAd.sprite = AdManager.Instance.m_CenterBannerSprite[m_AdIndex];
     }
     public override void Close()
     {

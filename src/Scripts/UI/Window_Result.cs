@@ -43,6 +43,8 @@ public class Window_Result : WindowBase
         UIRoot.Instance.m_LoadingBg.raycastTarget = false;
         AdManager.Instance.HideBannerAd();
         AdManager.Instance.ShowClueAd(false);
+        m_AdIndex = new System.Random().Next(0, AdManager.Instance.m_CenterBannerSprite.Length);
+        m_MedAd.sprite = AdManager.Instance.m_CenterBannerSprite[m_AdIndex];
         if (GameDataManager.Mission == 0)
         {
             m_OtherButton.SetActive(false);

@@ -1,4 +1,5 @@
 using System;
+using Norvario.SDK;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -90,10 +91,14 @@ public class StoreItemTest : MonoBehaviour
         RefreshPrice(null);
 
         iapItem = IAPManager.Instance.GetIAPItemByID(m_ID);
+
+        NotificationCenter.Instance.addObserver(RefreshPrice, this, NotificationName.RefreshPrice);
+        NotificationCenter.Instance.addObserver(RefreshLanganger, this, NotificationName.RefreshLanguage);
     }
 
     private void OnDestroy()
     {
+        NotificationCenter.Instance.RemoveObserver(this);
     }
 
     private void RefreshLanganger(object obj)
