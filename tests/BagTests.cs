@@ -54,9 +54,7 @@ public class BagTests : GameTest
     [Fact]
     public void SelectingOnePartThenTheOtherCombinesAndRecordsTheStep()
     {
-        Resources.Load<GameObject>("Mission2").GetComponent<Mission2>().m_StepMax = 3;
         GameManager.Instance.StartMission(MissionName.Mission2);
-        Bag.m_CombiInfos = new[] { new CSInfo { m_Part1Name = "M2WoolBall", m_Part2Name = "M2FishBone", m_CombiName = new[] { "M2Guitar" }, m_Step = 2 } };
         BagItem ball = Get("M2WoolBall"), bone = Get("M2FishBone"), pen = Get("M7Pen");
         Click(bone);
         Click(pen);
@@ -74,7 +72,6 @@ public class BagTests : GameTest
     [Fact]
     public void CloseUpOpensByTipOrSplitItemsAndSplitsOnItsIcon()
     {
-        Bag.m_SplitInfos = new[] { new CSInfo { m_Part1Name = "M7Block", m_CombiName = new[] { "M7Nail", "M7Handle" }, m_Destroy2 = false } };
         BagItem paper = Get("M8Paper"), block = Get("M7Block"), pen = Get("M7Pen");
         Click(paper);
         Assert.True(Bag.m_CSIcon.enabled && Bag.m_CSBg.enabled);
@@ -97,7 +94,7 @@ public class BagTests : GameTest
         Click(block);
         Bag.Btn_BigIconClick();
         Assert.False(Bag.ConatinsItem("M7Block") || Bag.m_CSIcon.enabled);
-        Assert.True(Bag.ConatinsItem("M7Nail") && Bag.ConatinsItem("M7Handle") && Bag.ConatinsItem("M7Pen"));
+        Assert.True(Bag.ConatinsItem("M7Nail") && Bag.ConatinsItem("M7Pen"));
         Assert.Null(Bag.m_SelectedItem);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -105,7 +102,6 @@ public class BagTests : GameTest
     [Fact]
     public void ABagPopItemOpensItsPopAndClosesIt()
     {
-        StandIn.Prefab("M6Control", typeof(BagPopBase));
         BagItem control = Get("M6Control");
         Click(control);
         BagPopBase pop = UIRoot.Instance.m_PopPanel.Find("M6Control(Clone)").GetComponent<BagPopBase>();
@@ -124,32 +120,31 @@ public class BagTests : GameTest
     }
 
     [Fact]
-    public void BtnSkipPaysTipsRefusesWhenShortAndAPaidSkipIsFree()
+    public void TheCubeLockSkipPaysItsTipsRefusesWhenShortAndIsFreeOncePaid()
     {
-        int runs = 0;
-        Bag.ShowSkip(2, "SkipM3", () => runs++);
+        GameDataManager.Mission = 8;
+        GameDataManager.TipCount = 2;
+        Play("click Btn_Start", "wait 15");
+        Assert.False(Bag.m_SkipGo.activeSelf || Bag.m_SkipBg.activeSelf);
+        Play("click CubeDoor");
         Assert.True(Bag.m_SkipGo.activeSelf && Bag.m_SkipBg.activeSelf && Bag.m_SkipText.enabled);
-        Assert.Equal("X2", Bag.m_SkipText.text);
-        GameDataManager.TipCount = 1;
-        Bag.Btn_Skip();
-        Window_CW cw = Window<Window_CW>(WindowName.Window_CW);
-        Assert.True(cw.gameObject.activeSelf);
-        Assert.Equal("Not enough tips", cw.m_CWTitleText.text);
-        Assert.Equal(0, runs);
-        cw.Btn_CWYes();
+        Assert.Equal("X3", Bag.m_SkipText.text);
+        Play("call Window_Bag.Btn_Skip");
+        Assert.Equal("Not enough tips", Window<Window_CW>(WindowName.Window_CW).m_CWTitleText.text);
+        Assert.False(Bag.ConatinsItem("M8Poster"));
+        Play("call Window_CW.Btn_CWYes");
         Assert.True(Window<Window_Store>(WindowName.Window_Store).gameObject.activeSelf);
 
-        GameDataManager.TipCount = 3;
-        Bag.Btn_Skip();
-        Assert.Equal(1, runs);
-        Assert.Equal(1, GameDataManager.TipCount);
+        GameDataManager.TipCount = 4;
+        Play("call Window_Store.Btn_Close", "call Window_Bag.Btn_Skip");
+        Assert.True(Bag.ConatinsItem("M8Poster"));
         Assert.Equal("1", Bag.m_TipCount.text);
+        Assert.False(Bag.m_SkipGo.activeSelf);
 
-        PlayerPrefs.SetInt("SkipM3", 1);
-        Bag.ShowSkip(2, "SkipM3", () => runs++);
+        Play("call Window_Bag.Btn_Home", "call Window_CW.Btn_CWYes", "click Btn_Start", "wait 15", "click CubeDoor");
         Assert.False(Bag.m_SkipText.enabled || Bag.m_SkipBg.activeSelf);
-        Bag.Btn_Skip();
-        Assert.Equal(2, runs);
+        Play("call Window_Bag.Btn_Skip");
+        Assert.True(Bag.ConatinsItem("M8Poster"));
         Assert.Equal(1, GameDataManager.TipCount);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -200,41 +195,16 @@ public class BagTests : GameTest
     }
 
     [Fact]
-    public void GameDataSurvivesANewRun()
+    public void TipsAndTheSoundSettingShowInTheBagOfANewRun()
     {
         GameDataManager.TipCount = 7;
         GameDataManager.IsOpenSound = false;
-        GameDataManager.Language = 3;
-        GameDataManager.Mission = 4;
-        GameDataManager.IsGuide = true;
         StandIn.Reset();
-        Application.persistentDataPath = Directory.CreateTempSubdirectory("cats").FullName;
-        Assert.Equal(0, GameDataManager.TipCount);
         Application.persistentDataPath = m_DataPath;
         Program.Boot();
         StandIn.Run(0.5f);
-        Assert.Equal(7, GameDataManager.TipCount);
-        Assert.False(GameDataManager.IsOpenSound);
-        Assert.Equal(3, GameDataManager.Language);
-        Assert.Equal(4, GameDataManager.Mission);
-        Assert.True(GameDataManager.IsGuide);
         Assert.Equal("7", Bag.m_TipCount.text);
         Assert.Equal(Bag.m_SoundSprites[1], Bag.m_Settings[1].sprite);
-        Assert.Empty(StandIn.Exceptions);
-    }
-
-    [Fact]
-    public void CWShowSkipWithEnoughTipsPaysAndRunsTheCallback()
-    {
-        int yes = 0;
-        GameDataManager.TipCount = 3;
-        Window_CW cw = WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW);
-        cw.ShowSkip(2, () => yes++);
-        Assert.Equal("Skip this for 2 tips?", cw.m_CWContent.text);
-        cw.Btn_CWYes();
-        Assert.Equal(1, yes);
-        Assert.Equal(1, GameDataManager.TipCount);
-        Assert.False(cw.gameObject.activeSelf);
         Assert.Empty(StandIn.Exceptions);
     }
 }

@@ -25,6 +25,31 @@ public abstract class GameTest
         StandIn.Run(0.5f);
     }
 
+    // 像玩家那样输入几行（宿主的 click / call / wait）
+    protected static void Play(params string[] Lines)
+    {
+        foreach (string line in Lines)
+            Program.Line(line);
+    }
+
+    protected static T Now<T>() where T : MissionBase
+    {
+        return (T)MissionManager.Instance.m_MissionNow;
+    }
+
+    protected static bool Result(bool Success)
+    {
+        Window_Result result = Window<Window_Result>(WindowName.Window_Result);
+        return result != null && result.gameObject.activeSelf && result.m_ResultGos[Success ? 0 : 1].activeSelf;
+    }
+
+    // 最上面的弹窗
+    protected static T Top<T>() where T : Component
+    {
+        Transform panel = UIRoot.Instance.m_PopPanel;
+        return panel.GetChild(panel.childCount - 1).GetComponent<T>();
+    }
+
     protected static Window_Bag Bag
     {
         get { return WindowManager.Instance.GetWindow<Window_Bag>(WindowName.Window_Bag); }

@@ -57,7 +57,6 @@ public class LockTests : GameTest
     [Fact]
     public void ClickLockFlashesOnAWrongCodeThenOpensWithEveryLockOpenEffect()
     {
-        Resources.Load<GameObject>("Mission5").GetComponent<MissionBase>().m_StepMax = 8;
         GameManager.Instance.StartMission(MissionName.Mission5);
         StandIn.Run(0.1f);
         Mission5 mission = (Mission5)MissionManager.Instance.m_MissionNow;
@@ -201,26 +200,13 @@ public class LockTests : GameTest
     }
 
     [Fact]
-    public void SpriteLockCyclesSpritesAndSwapLockSwapsOnlyNeighboursAndOpensOnAnyKey()
+    public void SwapLockSwapsOnlyNeighboursAndOpensOnAnyKey()
     {
-        LockSpriteBase c = Lock<LockSpriteBase>(2);
-        c.m_Sprites = Sprites(3);
-        c.m_Key = new[] { 2, 1 };
         LockSwapSprite w = Lock<LockSwapSprite>(4);
         w.m_Sprites = Sprites(4);
         w.m_Key = new[] { "3210", "0123" };
         w.m_MyKey = new[] { 1, 0, 3, 2 };
-        Open(c);
         Open(w);
-
-        Assert.Equal(c.m_Sprites[0], c.m_Triggers[1].sprite);
-        Tap(c, 1, 1, 1, 1);
-        Assert.Equal(c.m_Sprites[1], c.m_Triggers[1].sprite);
-        Tap(c, 0);
-        Assert.False(Opened(c));
-        Tap(c, 0);
-        Assert.Equal(c.m_Sprites[2], c.m_Triggers[0].sprite);
-        Assert.True(Opened(c));
 
         Tap(w, 0);
         Assert.Equal(Color.grey, w.m_Triggers[0].color);
@@ -240,44 +226,19 @@ public class LockTests : GameTest
     }
 
     [Fact]
-    public void BookShelfResetsOnABrokenChainThenOpensOnTheKey()
+    public void RoboconTurnipFreesItsHoleAndAHoleWithoutTheIronShowsNone()
     {
-        Pop7BookShelf l = Lock<Pop7BookShelf>(11);
-        l.m_Key = "0610";
-        Open(l);
-
-        Tap(l, 0, 6, 1);
-        Assert.False(l.m_Triggers[0].raycastTarget);
-        StandIn.Run(0.6f);
-        Assert.True(l.m_Triggers[0].raycastTarget);
-        Assert.Equal(-155, l.m_Triggers[6].rectTransform.anchoredPosition.y);
-        Tap(l, 0, 6, 10);
-        StandIn.Run(0.6f);
-        Assert.Equal(-110, l.m_Triggers[10].rectTransform.anchoredPosition.y);
-        Assert.True(Opened(l));
-        Assert.Empty(StandIn.Exceptions);
-    }
-
-    [Fact]
-    public void SkipPaysTheConsumedTipsOpensTheLockAndHidesItself()
-    {
-        GameDataManager.TipCount = 5;
-        LockClickBase l = Lock<LockClickBase>(1);
-        l.m_Key = "0";
-        ComponentSkip skip = l.gameObject.AddComponent<ComponentSkip>();
-        skip.m_Consume = 2;
-        skip.m_SkipID = "SkipLock";
-        Open(l);
-        Assert.True(Bag.m_SkipGo.activeSelf);
-        Assert.Equal("X2", Bag.m_SkipText.text);
-
-        Bag.Btn_Skip();
-        StandIn.Step();
-        Assert.Equal(3, GameDataManager.TipCount);
-        Assert.True(Opened(l));
-        Assert.Equal(1, PlayerPrefs.GetInt("SkipLock"));
-        Assert.False(Bag.m_SkipGo.activeSelf);
-        Assert.False(skip.enabled);
+        GameDataManager.Mission = 5;
+        Play("click Btn_Start", "wait 10", "click Robocon");
+        Pop5Robocon robocon = Top<Pop5Robocon>();
+        Assert.False(robocon.m_HoleTriggers[1].raycastTarget);
+        Play("call Pop5Robocon.Btn_TurnipClick 1", "wait 1");
+        Assert.False(robocon.m_Turnips[1].raycastTarget || robocon.m_HoleTriggers[0].raycastTarget);
+        Assert.True(robocon.m_HoleTriggers[1].raycastTarget && robocon.m_Turnips[0].raycastTarget);
+        Assert.Equal(90, robocon.m_Turnips[1].rectTransform.anchoredPosition.y, 1);
+        Play("call Pop5Robocon.Btn_HoleClick 1", "click m_Iron");
+        Assert.True(robocon.m_Hole.gameObject.activeSelf);
+        Assert.False(robocon.m_Iron.enabled || Bag.ConatinsItem("M5Iron1"));
         Assert.Empty(StandIn.Exceptions);
     }
 

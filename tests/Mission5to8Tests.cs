@@ -1,471 +1,228 @@
+using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class Mission5to8Tests : GameTest
 {
-    static T Prefab<T>(string name) where T : Component
-    {
-        return Resources.Load<GameObject>(name).GetComponent<T>();
-    }
-
-    static T Child<T>(Component parent) where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
-
-    static T In<T>(Component parent) where T : Component
-    {
-        return parent.transform.Find(typeof(T).Name).GetComponent<T>();
-    }
-
-    // 关卡预制体里一个关着的弹窗，连上关卡，其余字段填空白
-    static T Pop<T>(MissionBase mission) where T : Component
-    {
-        T pop = Child<T>(mission);
-        pop.gameObject.SetActive(false);
-        foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
-            if (f.FieldType.IsInstanceOfType(mission))
-                f.SetValue(pop, mission);
-        StandIn.Fill(pop);
-        return pop;
-    }
-
-    static T Now<T>() where T : MissionBase
-    {
-        return (T)MissionManager.Instance.m_MissionNow;
-    }
-
-    static void Give(params string[] names)
-    {
-        foreach (string name in names)
-            Bag.GetItem(GameDataManager.GetItemInfo(name), false);
-    }
-
-    static void Select(string name)
-    {
-        for (int i = 0; i < Bag.m_VerticalTrans.childCount; i++)
-        {
-            BagItem item = Bag.m_VerticalTrans.GetChild(i).GetComponent<BagItem>();
-            if (item.gameObject.activeSelf && item.m_Info.m_ItemName == name)
-            {
-                Click(item);
-                return;
-            }
-        }
-        Assert.Fail("not in the bag: " + name);
-    }
-
-    static Window_Result Result
-    {
-        get { return Window<Window_Result>(WindowName.Window_Result); }
-    }
-
     static void AssertSuccess(int next)
     {
-        Assert.True(Result.gameObject.activeSelf && Result.m_ResultGos[0].activeSelf && !Result.m_ResultGos[1].activeSelf);
+        Assert.True(Result(true) && !Result(false));
         Assert.Equal(next, GameDataManager.Mission);
         Assert.Empty(StandIn.Exceptions);
     }
 
-    [Fact]
-    public void Mission5KeyIronsDoorLockAndNext()
+    // 每个键点几下
+    static string[] Press(params int[] Times)
     {
-        Mission5 prefab = Prefab<Mission5>("Mission5");
-        prefab.m_StepMax = 8;
-        prefab.m_Irons[0].enabled = prefab.m_Irons[1].enabled = prefab.m_DoorLockTrigger[0].raycastTarget = false;
-        Pop5DoorLock door = Pop<Pop5DoorLock>(prefab);
-        door.m_Triggers = door.m_Triggers[..3];
-        door.m_MaxKey = 4;
-        door.m_LinkValue = new[] { 1, 1, 1 };
-        door.m_Key = new[] { 1, 2, 1 };
-        door.m_OperationName = "OpenDoor";
-        door.m_Step = 7;
-        GameManager.Instance.StartMission(MissionName.Mission5);
-        StandIn.Run(10);
+        return Times.SelectMany((n, i) => Enumerable.Repeat("click m_Triggers[" + i + "]", n)).ToArray();
+    }
+
+    [Fact]
+    public void Mission5KeyIronsDoorLockAndOut()
+    {
+        GameDataManager.Mission = 5;
+        Play("click Btn_Start", "wait 10");
         Mission5 m = Now<Mission5>();
         Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
-
-        m.SetM5Key();
-        StandIn.Run(12);
+        Play("click SetM5Key", "click GetM5Key", "wait 0.6", "click M5Key", "click SetM5Key", "wait 12");
         Assert.Equal(0, m.m_DoorKey.color.a);
+        Assert.Equal(3, m.m_StepNow);
         Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
 
-        Give("M5Iron1", "M5Iron2");
-        m.SetM5Iron();
-        Select("M5Iron1");
-        m.SetM5Iron();
+        Play("click Robocon", "call Pop5Robocon.Btn_HoleClick 0", "click m_Iron", "wait 0.6", "click m_PopCloseMask", "click m_PopCloseMask", "click GetM5Iron2", "wait 0.6");
+        Assert.Equal(5, m.m_StepNow);
+        Play("click m_SetIronTrigger", "click M5Iron1", "click m_SetIronTrigger");
         Assert.True(m.m_Irons[0].enabled);
         Assert.False(m.m_DoorLockTrigger[0].raycastTarget || m.m_StepComplete[5]);
-        Select("M5Iron2");
-        m.SetM5Iron();
+        Play("click M5Iron2", "click m_SetIronTrigger");
         Assert.True(m.m_DoorLockTrigger[0].raycastTarget && m.m_StepComplete[5] && !m.m_SetIronTrigger.raycastTarget);
 
-        door = In<Pop5DoorLock>(m);
-        door.Btn_Open();
-        StandIn.Run(0.5f);
-        Click(door.m_Triggers[0]);
-        Assert.False(m.m_StepComplete[6]);
-        Click(door.m_Triggers[1]);
-        StandIn.Run(0.5f);
+        // 一个键连着转下一个：0 转四下回到原样，0 和 1 各一下是 121
+        Play("click m_DoorLockTrigger[0]", "wait 0.5");
+        Pop5DoorLock door = Top<Pop5DoorLock>();
+        Play(Press(4));
+        Play("wait 0.5", "click Door");
+        Assert.False(m.m_StepComplete[6] || Result(true));
+        Play("click m_Triggers[0]", "click m_Triggers[1]", "wait 0.5");
         Assert.True(m.m_StepComplete[6] && !door.m_Triggers[2].raycastTarget && !door.gameObject.activeSelf);
-        Assert.Equal(-180, door.m_Triggers[1].transform.localEulerAngles.z, 1);
-        StandIn.Run(10);
-
-        m.Btn_Next();
-        StandIn.Run(6);
+        Assert.Equal(new[] { 1, 2, 1 }, door.m_MyKey);
+        Play("wait 10", "click Door", "wait 4.9");
+        Assert.False(Result(true));
+        Play("wait 0.2");
         AssertSuccess(6);
     }
 
     [Fact]
-    public void Mission6TvControlColoursKitchenFountainCan()
+    public void Mission6KeysRemoteColoursKitchenFountainCan()
     {
-        Mission6 prefab = Prefab<Mission6>("Mission6");
-        prefab.m_StepMax = 16;
-        BagPop6Control control = StandIn.Prefab("M6Control", typeof(BagPop6Control)).GetComponent<BagPop6Control>();
-        StandIn.Fill(control);
-        control.m_Triggers = control.m_Triggers[..4];
-        control.m_Key = 18;
-        LockSpriteBase colours = Pop<LockSpriteBase>(prefab);
-        colours.m_Triggers = colours.m_Triggers[..2];
-        colours.m_Sprites = colours.m_Sprites[..3];
-        colours.m_Key = new[] { 1, 2 };
-        Pop<Pop6Kitchen>(prefab).m_Hamburger.enabled = false;
-        Pop6Fountain fountain = Pop<Pop6Fountain>(prefab);
-        fountain.m_Water.fillAmount = 0;
-        fountain.m_Glass[0].color = fountain.m_Glass[1].color = Color.clear;
-        fountain.m_GetTrigger.raycastTarget = false;
-        GameManager.Instance.StartMission(MissionName.Mission6);
-        StandIn.Run(10);
+        GameDataManager.Mission = 6;
+        Play("click Btn_Start", "wait 10");
         Mission6 m = Now<Mission6>();
-        Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
+        Play("click GetM6Key1", "click GetM6Key2", "click GetM6Control", "wait 0.6", "click M6Key1", "click SetM6Key1", "click M6Key2", "click SetM6Key2");
+        Assert.False(Bag.ConatinsItem("M6Key1") || Bag.ConatinsItem("M6Key2"));
+        Play("click M6Control", "click OpenRobot", "wait 2");
+        Assert.True(Bag.ConatinsItem("M6Control") && Bag.m_SelectedItem == null);
+        Assert.Equal(55, m.m_RobotTrans.anchoredPosition.y, 1);
+        Play("call Mission6.Btn_OpenLeftRoom", "wait 10");
+        Assert.True(m.m_PanelLeftRoom.gameObject.activeSelf);
 
-        m.OpenTV1();
-        Assert.True(m.m_StepComplete[10]);
-        Give("M6Control", "M6Pork", "M6Vagetables", "M6Tomato", "M6Bread");
-        Select("M6Control");
-        StandIn.Run(0.1f);
-        Transform pops = UIRoot.Instance.m_PopPanel;
-        control = pops.GetChild(pops.childCount - 1).GetComponent<BagPop6Control>();
-        foreach (int i in new[] { 1, 1, 2, 3 })
-            Click(control.m_Triggers[i]);
+        Play("call Mission6.Btn_PanelClose", "click OpenTV1");
+        Assert.False(m.m_PanelLeftRoom.gameObject.activeSelf || m.m_Screens[0].enabled);
+        Play("click Colours", "click m_Triggers[0]", "click m_Triggers[1]", "click m_Triggers[1]", "click m_PopCloseMask", "click OpenTV1");
+        Assert.True(m.m_isColorFinish && m.m_Screens[0].enabled && m.m_StepComplete[10]);
+        // 遥控器：四下的键号相乘是 18
+        Play("click M6Control", "click m_Triggers[1]", "click m_Triggers[1]", "click m_Triggers[2]", "click m_Triggers[3]");
+        BagPop6Control control = Top<BagPop6Control>();
         Assert.False(control.m_Triggers[0].raycastTarget || m.m_Screens[1].enabled);
-        StandIn.Run(0.5f);
-        Assert.True(control.m_Triggers[0].raycastTarget);
-        foreach (int i in new[] { 1, 2, 3, 3 })
-            Click(control.m_Triggers[i]);
+        Play("wait 0.6", "click m_Triggers[1]", "click m_Triggers[2]", "click m_Triggers[3]", "click m_Triggers[3]");
         Assert.True(m.m_Screens[1].enabled && !m.m_Screens[0].enabled && m.m_StepComplete[14] && !control.gameObject.activeSelf);
 
-        colours = In<LockSpriteBase>(m);
-        colours.Btn_Open();
-        StandIn.Step();
-        Click(colours.m_Triggers[0]);
-        Click(colours.m_Triggers[1]);
-        Click(colours.m_Triggers[1]);
-        Assert.True(m.m_isColorFinish && Bag.ConatinsItem("M6Control"));
-        colours.Btn_Close();
-
-        Pop6Kitchen kitchen = In<Pop6Kitchen>(m);
-        kitchen.Btn_Open();
-        kitchen.Btn_SetSeasoning(1);
-        kitchen.Btn_Finish();
-        kitchen.Btn_SetFood();
-        StandIn.Run(0.6f);
+        Play("click GetM6Pork", "click GetM6Vagetables", "click GetM6Tomato", "click GetM6Bread", "wait 0.6", "click Kitchen",
+            "call Pop6Kitchen.Btn_SetSeasoning 1", "call Pop6Kitchen.Btn_Finish", "call Pop6Kitchen.Btn_SetFood", "wait 0.6");
+        Pop6Kitchen kitchen = Top<Pop6Kitchen>();
         Assert.False(kitchen.m_Hamburger.enabled || m.m_isCookedFoodFinish);
-        void Cook(string food) { Select(food); kitchen.Btn_SetFood(); }
-        Cook("M6Pork");
-        kitchen.Btn_SetSeasoning(2);
-        Cook("M6Vagetables");
-        Cook("M6Tomato");
-        kitchen.Btn_SetSeasoning(1);
-        Cook("M6Bread");
-        kitchen.Btn_Finish();
-        kitchen.Btn_SetFood();
+        // 627819：猪肉 调料2 蔬菜 番茄 调料1 面包
+        Play("click M6Pork", "call Pop6Kitchen.Btn_SetFood", "call Pop6Kitchen.Btn_SetSeasoning 2", "click M6Vagetables", "call Pop6Kitchen.Btn_SetFood",
+            "click M6Tomato", "call Pop6Kitchen.Btn_SetFood", "call Pop6Kitchen.Btn_SetSeasoning 1", "click M6Bread", "call Pop6Kitchen.Btn_SetFood",
+            "call Pop6Kitchen.Btn_Finish", "call Pop6Kitchen.Btn_SetFood");
         Assert.True(kitchen.m_Hamburger.enabled && m.m_isCookedFoodFinish);
         Assert.False(Bag.ConatinsItem("M6Control") || Bag.ConatinsItem("M6Bread"));
-        kitchen.Btn_Close();
 
-        fountain = In<Pop6Fountain>(m);
-        fountain.Btn_Open();
+        Play("click m_PopCloseMask", "click Fountain", "call Pop6Fountain.Btn_SwitchClick 1", "call Pop6Fountain.Btn_SwitchClick 1", "wait 0.5", "click m_GetTrigger");
+        Pop6Fountain fountain = Top<Pop6Fountain>();
+        Assert.False(fountain.m_Water.fillAmount > 0 || Bag.ConatinsItem("M6Can"));
         foreach (char c in "00100110")
-            fountain.Btn_SwitchClick(c - '0');
-        StandIn.Run(0.5f);
-        Assert.False(fountain.m_GetTrigger.raycastTarget || fountain.m_Water.fillAmount > 0);
-        fountain.m_Glass[0].Visiable(); // 放上杯子
-        foreach (char c in "100100110")
-            fountain.Btn_SwitchClick(c - '0');
-        StandIn.Run(0.5f);
-        Assert.True(fountain.m_GetTrigger.raycastTarget && fountain.m_Water.fillAmount == 1 && !fountain.m_Trigger[0].raycastTarget);
-        fountain.Btn_Close();
-
-        m.UPMask();
-        StandIn.Run(1);
+            Play("call Pop6Fountain.Btn_SwitchClick " + c);
+        Play("wait 0.5");
+        Assert.True(fountain.m_Water.fillAmount == 1 && !fountain.m_Trigger[0].raycastTarget);
+        Play("click m_GetTrigger", "call Mission6.UPMask", "wait 1");
+        Assert.True(Bag.ConatinsItem("M6Can"));
         Assert.True(m.m_CatJump[3].color.a == 1 && m.m_CatJump[0].color.a == 0);
-        m.DownMask();
-        StandIn.Run(1);
-        Assert.True(m.m_CatJump[0].color.a == 1 && m.m_CatJump[3].color.a == 0 && !UIRoot.Instance.m_LoadingBg.raycastTarget);
-
-        m.GetM6Can();
-        StandIn.Run(40);
+        Play("call Mission6.DownMask", "wait 1");
+        Assert.True(m.m_CatJump[0].color.a == 1 && m.m_CatJump[3].color.a == 0);
+        Play("wait 40");
         Assert.False(m.m_DogStand.enabled || m.m_CatStand[0].enabled);
         AssertSuccess(7);
-    }
-
-    // 猫在第一个房间的地上，第二个房间在关着的 m_Panel2 里
-    static Mission7 Mission7Prefab()
-    {
-        Mission7 p = Prefab<Mission7>("Mission7");
-        p.m_StepMax = 20;
-        p.m_Panel2.gameObject.SetActive(false);
-        foreach (GameObject c in p.m_Cats1)
-            c.AddComponent<Image>().gameObject.SetActive(c == p.m_Cats1[0]);
-        foreach (GameObject c in p.m_Cats2)
-        {
-            c.AddComponent<Image>().gameObject.SetActive(c == p.m_Cats2[0]);
-            c.transform.SetParent(p.m_Panel2.transform, false);
-        }
-        return p;
     }
 
     [Fact]
     public void Mission7WaitingTooLongBringsTheShoeAndRestartBringsTheCatBack()
     {
-        Mission7Prefab().m_Shoe.enabled = false;
-        GameManager.Instance.StartMission(MissionName.Mission7);
-        StandIn.Run(15);
+        GameDataManager.Mission = 7;
+        Play("click Btn_Start", "wait 15");
         Mission7 m = Now<Mission7>();
         Assert.True(m.m_Target.gameObject.activeSelf && Bag.gameObject.activeSelf && !UIRoot.Instance.m_LoadingBg.raycastTarget);
-        StandIn.Run(40);
+        Play("wait 40");
         Assert.False(m.m_Die || m.m_Shoe.enabled);
-        StandIn.Run(15);
-        Assert.True(m.m_Die && Result.m_ResultGos[1].activeSelf && !Result.m_ResultGos[0].activeSelf);
+        Play("wait 15");
+        Assert.True(m.m_Die && Result(false) && !Result(true));
         Assert.True(!m.m_Cats1[0].activeSelf && m.m_Cats2[6].activeSelf);
 
-        Result.Btn_Restart();
-        StandIn.Run(1);
-        Assert.True(m.m_Cats1[0].activeSelf && !m.m_Cats2[6].activeSelf && !m.m_Die && !Result.gameObject.activeSelf);
+        Play("call Window_Result.Btn_Restart", "wait 1");
+        Assert.True(m.m_Cats1[0].activeSelf && !m.m_Cats2[6].activeSelf && !m.m_Die && !Result(false));
         Assert.True(m.m_TimeSlider.value > 0.9f && Now<Mission7>() == m);
         Assert.Empty(StandIn.Exceptions);
     }
 
     [Fact]
-    public void Mission7DeskShelfGiftPaintWindowThenOutWithoutAndWithTheUmbrella()
+    public void Mission7DeskShelfGiftDoorPaintWindowThenOutWithoutAndWithTheUmbrella()
     {
-        Mission7 p = Mission7Prefab();
-        p.m_Shoe.enabled = false;
-        p.m_CyliderBreak[0].enabled = p.m_Nails[0].enabled = p.m_Nails[1].enabled = false;
-        p.m_GetKeyTrigger.raycastTarget = p.m_OutTrigger.raycastTarget = false;
-        Pop7Desk desk = Pop<Pop7Desk>(p);
-        desk.m_Key1 = "01";
-        desk.m_Key2 = "21";
-        Pop7RockerDrag rocker = Child<Pop7RockerDrag>(desk);
-        rocker.m_Pop = desk;
-        rocker.m_MaxDistance = 50;
-        p.m_PopDesk = desk;
-        Pop7BookShelf shelf = Pop<Pop7BookShelf>(p);
-        shelf.m_Triggers = shelf.m_Triggers[..11];
-        shelf.m_Key = "5067";
-        shelf.m_Step = 6;
-        p.m_PopBookShelf = shelf;
-        Pop7Gift gift = Pop<Pop7Gift>(p);
-        gift.m_Triggers = gift.m_Triggers[..2];
-        gift.m_Sprites = gift.m_Sprites[..3];
-        gift.m_Key = new[] { "12" };
-        gift.m_RayCast = new[] { p.m_GetKeyTrigger };
-        p.m_PopGift = gift;
-        Pop7Paint paint = Pop<Pop7Paint>(p);
-        paint.m_Key = "02";
-        paint.m_Nail.raycastTarget = false;
-        Pop7PaintDrag drag = Child<Pop7PaintDrag>(paint);
-        drag.m_Pop = paint;
-        drag.m_MaxDistance = 50;
-        p.m_PopPaint = paint;
-        GameManager.Instance.StartMission(MissionName.Mission7);
-        StandIn.Run(15);
+        GameDataManager.Mission = 7;
+        Play("click Btn_Start", "wait 15", "call Mission7.Btn_GetUmbrealla", "call Mission7.Btn_Desk", "wait 1", "call Mission7.Btn_OpenDesk",
+            "call Pop7Desk.Move 3", "call Pop7Desk.Move 0");
         Mission7 m = Now<Mission7>();
-
-        m.Btn_GetUmbrealla();
-        m.Btn_Desk();
-        StandIn.Run(1);
-        m.Btn_OpenDesk();
-        StandIn.Step();
-        rocker = In<Pop7RockerDrag>(m.m_PopDesk);
-        Drag(rocker, new Vector2(-30, 0));
-        Drag(rocker, new Vector2(0, 30));
         Assert.True(m.m_PopDesk.gameObject.activeSelf);
-        Drag(rocker, new Vector2(30, 0));
-        StandIn.Run(1.2f);
+        Play("call Pop7Desk.Move 1", "wait 1.2", "call Mission7.Btn_Up", "wait 0.6");
         Assert.True(m.m_DeskTrans.sizeDelta.y == 220 && !m.m_PopDesk.gameObject.activeSelf);
-        m.Btn_Up();
-        StandIn.Run(0.5f);
         Assert.True(m.m_Cats1[2].activeSelf && m.m_StepComplete[4]);
 
-        m.Btn_OpenBookShelf();
-        StandIn.Step();
-        foreach (int i in new[] { 5, 6 })
-            Click(((Pop7BookShelf)m.m_PopBookShelf).m_Triggers[i]);
-        StandIn.Run(0.6f);
-        foreach (int i in new[] { 5, 0, 6, 7 })
-            Click(((Pop7BookShelf)m.m_PopBookShelf).m_Triggers[i]);
-        Assert.True(m.m_StepComplete[5]);
-        m.m_PopBookShelf.Btn_Close();
-        m.Btn_OpenGift();
-        StandIn.Step();
-        gift = (Pop7Gift)m.m_PopGift;
-        Click(gift.m_Triggers[0]);
-        Click(gift.m_Triggers[1]);
-        Assert.False(m.m_GetKeyTrigger.raycastTarget);
-        Click(gift.m_Triggers[1]);
-        Assert.True(m.m_GetKeyTrigger.raycastTarget);
-        gift.Btn_Close();
-        m.Btn_GetKey();
+        // 书的号码首尾相接：52 43 断了，52 24 43 39 通
+        Play("call Mission7.Btn_OpenBookShelf", "click m_Triggers[5]", "click m_Triggers[6]");
+        Assert.False(((LockBase)m.m_PopBookShelf).m_Triggers[5].raycastTarget);
+        Play("wait 0.6", "click m_Triggers[5]", "click m_Triggers[0]", "click m_Triggers[6]", "click m_Triggers[7]");
+        Assert.True(m.m_StepComplete[8]);
+        Play("click m_PopCloseMask", "call Mission7.Btn_OpenGift", "click m_Triggers[0]", "click m_Triggers[1]", "click m_GetKeyTrigger");
+        Assert.False(Bag.ConatinsItem("M7Key"));
+        Play("click m_Triggers[1]", "click m_PopCloseMask", "click m_GetKeyTrigger");
+        Assert.True(Bag.ConatinsItem("M7Key"));
+        Play("call Mission7.Btn_OpenDoorLock", "wait 0.2");
+        Play(Press(4));
+        Play("wait 0.5", "click m_Triggers[1]", "click m_Triggers[3]", "click m_Triggers[0]", "click m_Triggers[2]");
+        Assert.True(m.m_StepComplete[9] && !m.m_PopDoorLock.gameObject.activeSelf);
 
-        m.Btn_Desk();
-        StandIn.Run(0.5f);
-        m.Btn_Next();
+        Play("call Mission7.Btn_Desk", "wait 1", "call Mission7.Btn_Next");
         Assert.False(m.m_Panel2.gameObject.activeSelf);
-        m.Btn_OpenDesk();
-        StandIn.Step();
-        Drag(rocker, new Vector2(0, -30));
-        Drag(rocker, new Vector2(30, 0));
-        StandIn.Run(1.2f);
-        Assert.Equal(143, m.m_DeskTrans.sizeDelta.y);
-        m.Btn_Next();
-        m.Btn_Bed();
-        StandIn.Run(0.6f);
-        m.Btn_GetPillow();
-        m.Btn_GetHandle();
-        m.Btn_GetNail();
-        Assert.True(m.m_StepComplete[10] && Bag.ConatinsItem("M7Pillow"));
-        m.Btn_BedUp();
-        StandIn.Run(0.6f);
-        m.Btn_OpenPaint();
-        StandIn.Step();
-        drag = In<Pop7PaintDrag>(m.m_PopPaint);
-        Drag(drag, new Vector2(0, 30));
-        Drag(drag, new Vector2(0, -30));
-        Assert.True(m.isOverPaint && ((Pop7Paint)m.m_PopPaint).m_Nail.raycastTarget);
-        Give("M7Nail");
-        m.m_PopPaint.Btn_Close();
-        m.Btn_Bed();
-        StandIn.Run(0.6f);
-        m.Btn_WindowSide();
-        StandIn.Run(0.6f);
+        Play("call Mission7.Btn_OpenDesk", "call Pop7Desk.Move 2", "call Pop7Desk.Move 1", "wait 1.2", "call Mission7.Btn_Next", "call Mission7.Btn_Bed", "wait 0.7",
+            "call Mission7.Btn_GetPillow", "click m_GetHandleTrigger", "click m_GetNailTrigger", "call Mission7.Btn_BedUp", "wait 0.7", "call Mission7.Btn_OpenPaint",
+            "call Pop7Paint.Move 0", "call Pop7Paint.Move 2", "click m_Nail", "wait 0.6", "click m_PopCloseMask");
+        Assert.True(m.m_StepComplete[10] && Bag.ConatinsItem("M7Pillow") && Bag.ConatinsItem("M7Nail"));
+        Play("call Mission7.Btn_Bed", "wait 0.7", "call Mission7.Btn_WindowSide", "wait 0.7");
         Assert.True(m.m_Cats2[4].activeSelf);
 
-        m.Btn_UnLockWindow();
-        Select("M7Umbrealla");
-        m.Btn_UnLockWindow();
-        StandIn.Run(0.5f);
+        Play("call Mission7.Btn_UnLockWindow");
+        Assert.Equal(LanguageManager.Instance.GetText("10081"), UIRoot.Instance.m_TopText.text);
+        Play("click M7Umbrealla", "call Mission7.Btn_UnLockWindow", "wait 1");
         Assert.True(!m.m_WindowClose.enabled && m.m_StepComplete[16]);
-        m.Btn_OpenWindow();
-        Select("M7Handle");
-        m.SetM7Handle();
-        Select("M7Key");
-        m.SetM7Key();
-        Select("M7Nail");
-        m.Btn_SetNail();
-        Assert.False(m.m_OutTrigger.raycastTarget);
-        Select("M7Nail");
-        m.Btn_SetNail();
+        Play("call Mission7.Btn_OpenWindow", "click M7Handle", "click SetM7Handle", "click M7Key", "click SetM7Key", "click M7Nail", "call Mission7.Btn_SetNail", "click m_OutTrigger");
+        Assert.False(m.m_OutTrigger.raycastTarget || m.m_Anim2[0].gameObject.activeSelf);
+        Play("click M7Nail", "call Mission7.Btn_SetNail", "click m_PopCloseMask");
         Assert.True(m.m_OutTrigger.raycastTarget && m.m_Nails[1].enabled);
 
-        m.Btn_Out();
-        StandIn.Run(5);
-        Assert.True(m.m_Die && Result.m_ResultGos[1].activeSelf);
-        Result.Btn_Restart();
-        StandIn.Step();
+        Play("click m_OutTrigger", "wait 5");
+        Assert.True(m.m_Die && Result(false));
+        Play("call Window_Result.Btn_Restart");
         Assert.True(m.m_Cats2[4].activeSelf && Bag.gameObject.activeSelf);
-        Select("M7Umbrealla");
-        m.Btn_Out();
-        StandIn.Run(6);
+        Play("click M7Umbrealla", "click m_OutTrigger", "wait 6");
         Assert.False(m.m_Die);
         AssertSuccess(8);
-    }
-
-    static void Dial(Pop8ScreenLock screen, string code)
-    {
-        for (int i = 0; i < code.Length; i++)
-            while (screen.m_MyKey[i] != code[i] - '0')
-                Click(screen.m_Triggers[i]);
     }
 
     [Fact]
     public void Mission8WinesScreenCodesCubeDoorPosterAndFinish()
     {
-        Mission8 p = Prefab<Mission8>("Mission8");
-        p.m_StepMax = 13;
-        p.m_PostWanted.color = Color.clear;
-        p.m_Angry.enabled = false;
-        Pop8DoorLock door = p.m_Pop8DoorLock;
-        door.gameObject.SetActive(false);
-        StandIn.Fill(door);
-        door.m_MagicCubes = door.m_MagicCubes[..9];
-        door.m_mainMagicCubes = door.m_mainMagicCubes[..9];
-        door.m_Key = "312564078";
-        door.m_GetItemNames = new[] { "M8Poster" };
-        Pop8ScreenLock screen = Pop<Pop8ScreenLock>(p);
-        screen.m_ContentTrans = screen.m_ContentTrans[..4];
-        screen.m_Keys = new[] { "1000", "2000", "3000" };
-        screen.m_GetWines[0].enabled = screen.m_GetWines[2].enabled = false;
-        screen.m_SetPosterTrigger = Child<Image>(p);
-        screen.m_SetPosterTrigger.raycastTarget = false;
-        OperationClick poster = screen.m_SetPosterTrigger.gameObject.AddComponent<OperationClick>();
-        poster.m_SelectItemName = "M8Poster";
-        poster.m_OperationName = "SetM8Poster";
-        GameManager.Instance.StartMission(MissionName.Mission8);
-        StandIn.Run(15);
+        GameDataManager.Mission = 8;
+        Play("click Btn_Start", "wait 15");
         Mission8 m = Now<Mission8>();
         Assert.True(Bag.gameObject.activeSelf && !UIRoot.Instance.m_LoadingBg.raycastTarget);
 
-        screen = In<Pop8ScreenLock>(m);
-        screen.Btn_Open();
-        StandIn.Step();
-        Dial(screen, "1000");
-        screen.Btn_OrderWine();
+        Play("click GetM8Wine1", "click Screen");
+        Pop8ScreenLock screen = Top<Pop8ScreenLock>();
+        Play(Press(1));
+        Play("call Pop8ScreenLock.Btn_OrderWine");
         Assert.True(screen.m_GetWines[0].enabled && !screen.gameObject.activeSelf);
-        screen.Btn_Open();
-        Dial(screen, "1314");
-        screen.Btn_OrderWine();
-        Dial(screen, "3000");
-        screen.Btn_OrderWine();
+        Play("click GetM8Wine1", "click Screen");
+        Play(Press(1, 3, 1, 4));
+        Play("call Pop8ScreenLock.Btn_OrderWine");
+        Play(Press(2, 7, 9, 6));
+        Play("call Pop8ScreenLock.Btn_OrderWine");
         Assert.True(screen.m_GetWines[2].enabled && screen.gameObject.activeSelf && !m.m_StepComplete[10]);
-        screen.Btn_Close();
-
-        Give("M8Wine1", "M8Wine3");
-        Select("M8Wine1");
-        m.SetM8Wines();
+        Play("click m_PopCloseMask", "click GetM8Wine3", "wait 0.6", "click M8Wine1", "click m_SetWineTrigger");
         Assert.True(m.m_Angry.enabled && !Bag.ConatinsItem("M8Wine1") && !Bag.ConatinsItem("M8Paper"));
-        Select("M8Wine3");
-        m.SetM8Wines();
+        Play("click M8Wine3", "click m_SetWineTrigger");
         Assert.True(Bag.ConatinsItem("M8Paper") && Bag.ConatinsItem("M8BlueFlower") && m.m_StepComplete[4]);
 
-        screen.Btn_Open();
-        Dial(screen, "1314");
-        screen.Btn_OrderWine();
+        Play("click GetM8FishRope", "wait 0.6", "click M8FishRope", "click m_FishRope", "wait 2", "click m_Plates[1]", "wait 0.6", "click M8Fish", "click SetM8Fish");
+        Assert.True(m.m_TV.enabled && !Bag.ConatinsItem("M8Fish"));
+
+        Play("click SetM8Poster", "click Screen");
+        Play(Press(1, 3, 1, 4));
+        Play("call Pop8ScreenLock.Btn_OrderWine");
         Assert.True(m.m_StepComplete[10] && !screen.m_CatBg.enabled);
-        screen.Btn_Ok();
-        Dial(screen, "3443");
+        Play("call Pop8ScreenLock.Btn_Ok");
+        Play(Press(3, 4, 4, 3));
         Assert.False(screen.m_SetPosterTrigger.raycastTarget);
-        screen.Btn_Ok();
-        StandIn.Run(0.6f);
+        Play("call Pop8ScreenLock.Btn_Ok", "wait 0.6");
         Assert.True(m.m_PostWanted.color.a == 1 && m.m_StepComplete[11] && screen.m_SetPosterTrigger.raycastTarget);
 
-        m.m_Pop8DoorLock.Btn_Open();
-        Click(m.m_Pop8DoorLock.m_Triggers[0]);
+        Play("click CubeDoor", "click m_Triggers[0]");
         Assert.False(Bag.ConatinsItem("M8Poster"));
-        Click(m.m_Pop8DoorLock.m_Triggers[4]);
+        Play("click m_Triggers[4]");
         Assert.True(Bag.ConatinsItem("M8Poster") && m.m_Pop8DoorLock.m_mainMagicCubes[4].sprite == m.m_Pop8DoorLock.m_ItemSprites[6]);
-        m.m_Pop8DoorLock.Btn_Close();
-
-        Select("M8Poster");
-        Click(screen.m_SetPosterTrigger);
-        StandIn.Run(40);
+        Play("click m_PopCloseMask", "click SetM8Poster");
+        Assert.True(Bag.ConatinsItem("M8Poster"));
+        Play("click M8Poster", "click SetM8Poster", "wait 40");
         Assert.True(GameDataManager.IsOpassMission && !Bag.gameObject.activeSelf);
-        m.Btn_Finish3();
-        StandIn.Run(0.5f);
+        Play("call Mission8.Btn_Finish3", "wait 0.5");
         AssertSuccess(9);
     }
 }

@@ -123,11 +123,6 @@ public class SdkTests : GameTest
     {
         UseIAP(IAPTYPE.AiBei);
         IAPManager.SaveIAPSetting("InstallTime", (Tools.Timestamp() - 4 * 3600 + 10).ToString());
-        Window_Store prefab = Resources.Load<GameObject>("Window_Store").GetComponent<Window_Store>();
-        GameObject time = new GameObject("TimeText");
-        time.AddComponent<Text>();
-        time.transform.SetParent(prefab.m_StoreItems[1].transform, false);
-
         Window_Store store = WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store);
         StandIn.Run(0.5f);
         Transform item = store.m_StoreItems[2].transform;

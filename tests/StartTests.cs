@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,96 +6,65 @@ public class StartTests : GameTest
 {
     const string Interstitial = "-----------显示插页广告-------------";
 
-    static MissionBase Now
+    static MissionBase Current
     {
         get { return MissionManager.Instance.m_MissionNow; }
     }
 
     static void ClickStart()
     {
-        Click(Now.transform.Find("Btn_Start").GetComponent<Button>());
-        StandIn.Run(0.1f);
-    }
-
-    static PopBase Pop(string name, bool bg)
-    {
-        PopBase pop = new GameObject(name).AddComponent<PopBase>();
-        pop.m_ShowBG = bg;
-        pop.transform.SetParent(Now.transform, false);
-        return pop;
-    }
-
-    static T Top<T>() where T : Component
-    {
-        Transform panel = UIRoot.Instance.m_PopPanel;
-        return panel.GetChild(panel.childCount - 1).GetComponent<T>();
+        Play("click Btn_Start", "wait 0.1");
     }
 
     [Fact]
     public void StartShowsTheStartScreenAndBtnStartOpensTheFurthestMission()
     {
         Assert.Same(GameManager.Instance.GetComponent<UIRoot>(), UIRoot.Instance);
-        Assert.Equal(MissionName.MissionBegin, Now.m_MissionName);
-        Assert.Same(UIRoot.Instance.m_MissionPanel, Now.transform.parent);
+        Assert.Equal(MissionName.MissionBegin, Current.m_MissionName);
+        Assert.Same(UIRoot.Instance.m_MissionPanel, Current.transform.parent);
         Assert.True(Bag.gameObject.activeInHierarchy && AdManager.Instance.selfBannerAd_Image.gameObject.activeSelf);
         Assert.Same(UIRoot.Instance.m_WindowPanels[Bag.m_Depth], Bag.transform.parent);
-        MissionBase begin = Now;
+        MissionBase begin = Current;
         ClickStart();
-        Assert.Equal(MissionName.Mission1, Now.m_MissionName);
+        Assert.Equal(MissionName.Mission1, Current.m_MissionName);
         Assert.True(begin == null);
         GameDataManager.Mission = 5;
         GameManager.Instance.BackToStart();
         ClickStart();
-        Assert.Equal(MissionName.Mission5, Now.m_MissionName);
+        Assert.Equal(MissionName.Mission5, Current.m_MissionName);
         GameDataManager.Mission = 9;
         GameManager.Instance.BackToStart();
         ClickStart();
-        Assert.Equal(MissionName.Mission8, Now.m_MissionName);
+        Assert.Equal(MissionName.Mission8, Current.m_MissionName);
         Assert.Empty(StandIn.Exceptions);
     }
 
     [Fact]
-    public void PopsStackOnThePopPanelAndBagPopsAreKeptUntilDeleted()
+    public void PopsStackOnThePopPanelTheMaskClosesTheTopOneAndANewMissionDropsThem()
     {
         UIRoot ui = UIRoot.Instance;
-        PopBase a = Pop("PopA", true), b = Pop("PopB", false);
-        a.Btn_Open();
-        Assert.Same(ui.m_PopPanel, a.transform.parent);
+        GameDataManager.Mission = 5;
+        Play("click Btn_Start", "wait 10", "click Robocon");
+        PopBase robocon = Top<Pop5Robocon>();
+        Assert.Same(ui.m_PopPanel, robocon.transform.parent);
         Assert.True(ui.m_PopCloseMask.enabled && ui.m_PopBGTrans.gameObject.activeSelf);
-        b.Btn_Open();
+        Play("call Pop5Robocon.Btn_HoleClick 0");
+        PopBase hole = Top<PopBase>();
         Assert.False(ui.m_PopBGTrans.gameObject.activeSelf);
-        Assert.Same(b, Top<PopBase>());
-        ui.Btn_ClosePop();
-        Assert.False(b.gameObject.activeSelf);
+        Play("click m_PopCloseMask");
+        Assert.False(hole.gameObject.activeSelf);
         Assert.True(ui.m_PopCloseMask.enabled && ui.m_PopBGTrans.gameObject.activeSelf);
-        Assert.Same(a, Top<PopBase>());
-        b.Btn_Open();
+        Assert.Same(robocon, Top<PopBase>());
+        Play("call Pop5Robocon.Btn_HoleClick 0");
         MissionManager.Instance.CloseAllPop();
-        Assert.False(a.gameObject.activeSelf || b.gameObject.activeSelf || ui.m_PopCloseMask.enabled);
+        Assert.False(robocon.gameObject.activeSelf || hole.gameObject.activeSelf || ui.m_PopCloseMask.enabled);
 
-        StandIn.Prefab("M6Control", typeof(BagPopBase));
-        BagItem item = Bag.GetItem(GameDataManager.GetItemInfo("M6Control"), false);
-        Click(item);
-        BagPopBase pop = Top<BagPopBase>();
-        Assert.Equal("M6Control", pop.m_BagItemName);
-        Assert.True(pop.gameObject.activeSelf && ui.m_PopCloseMask.enabled);
-        Assert.Same(item, Bag.m_SelectedItem);
-        ui.Btn_ClosePop();
-        Assert.False(pop.gameObject.activeSelf);
-        Assert.Null(Bag.m_SelectedItem);
-        Click(item);
-        Assert.Same(pop, Top<BagPopBase>());
-        typeof(BagPopBase).GetField("m_IsDelete", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pop, true);
-        ui.Btn_ClosePop();
-        Assert.False(Bag.ConatinsItem("M6Control"));
-        Assert.True(pop == null);
-
-        a.Btn_Open();
+        Play("click Robocon");
         Bag.GetItem(GameDataManager.GetItemInfo("M6Control"), false);
-        MissionManager.Instance.OpenBagPop("M6Control");
-        pop = Top<BagPopBase>();
+        Play("click M6Control");
+        BagPopBase control = Top<BagPopBase>();
         GameManager.Instance.StartMission(MissionName.Mission2);
-        Assert.True(a == null && b == null && pop == null);
+        Assert.True(robocon == null && hole == null && control == null);
         Assert.False(ui.m_PopCloseMask.enabled);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -105,7 +73,7 @@ public class StartTests : GameTest
     public void ResultWindowUnlocksAndLeadsToTheNextMissionOrBackToStart()
     {
         GameManager.Instance.StartMission(MissionName.Mission5);
-        ((Mission5)Now).Btn_Next();
+        ((Mission5)Current).Btn_Next();
         StandIn.Run(4.9f);
         Assert.Null(Window<Window_Result>(WindowName.Window_Result));
         StandIn.Run(0.2f);
@@ -115,11 +83,11 @@ public class StartTests : GameTest
         Assert.Equal(6, GameDataManager.Mission);
         result.Btn_Next();
         StandIn.Run(0.1f);
-        Assert.Equal(MissionName.Mission6, Now.m_MissionName);
+        Assert.Equal(MissionName.Mission6, Current.m_MissionName);
         Assert.False(result.gameObject.activeSelf);
 
         GameManager.Instance.StartMission(MissionName.Mission8);
-        ((Mission8)Now).Btn_Finish3();
+        ((Mission8)Current).Btn_Finish3();
         StandIn.Run(0.1f);
         Assert.True(result.m_MoreGameGo.activeSelf && result.m_OtherButton.activeSelf);
         Assert.False(result.m_NextGo.activeSelf);
@@ -128,7 +96,7 @@ public class StartTests : GameTest
         Assert.Contains("OpenURL " + AppConst.MoreGameUrl, StandIn.Logs);
         result.Btn_Other();
         StandIn.Run(0.1f);
-        Assert.Equal(MissionName.MissionBegin, Now.m_MissionName);
+        Assert.Equal(MissionName.MissionBegin, Current.m_MissionName);
         Assert.False(result.gameObject.activeSelf);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -136,11 +104,10 @@ public class StartTests : GameTest
     [Fact]
     public void EveryThirdFailureAsksForAnInterstitialAndRestartReplaysTheMission()
     {
-        Resources.Load<GameObject>("Mission4").GetComponent<Mission4>().m_Cat2[0].gameObject.AddComponent<PlayFrameBySprites>();
         GameManager.Instance.StartMission(MissionName.Mission4);
         for (int i = 1; i <= 3; i++)
         {
-            MissionBase mission = Now;
+            MissionBase mission = Current;
             StandIn.Logs.Clear();
             ((Mission4)mission).Drop2();
             StandIn.Run(1.6f);
@@ -151,7 +118,7 @@ public class StartTests : GameTest
             Assert.Equal(i == 3, StandIn.Logs.Contains(Interstitial));
             result.Btn_Restart();
             StandIn.Run(0.1f);
-            Assert.Equal(MissionName.Mission4, Now.m_MissionName);
+            Assert.Equal(MissionName.Mission4, Current.m_MissionName);
             Assert.True(mission == null && !result.gameObject.activeSelf);
         }
         Assert.Equal(0, GameDataManager.Mission);

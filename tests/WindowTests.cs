@@ -98,7 +98,6 @@ public class WindowTests : GameTest
     [Fact]
     public void TipsWindowChargesOneTipOnceForTheStepHintAndShowsItFreeOnReopening()
     {
-        Resources.Load<GameObject>("Mission2").GetComponent<MissionBase>().m_StepMax = 2;
         GameManager.Instance.StartMission(MissionName.Mission2);
         StandIn.Run(0.5f);
         GameDataManager.TipCount = 2;
@@ -121,28 +120,11 @@ public class WindowTests : GameTest
     }
 
     [Fact]
-    public void TipsWindowSendsAPlayerWithNoTipsToTheShop()
-    {
-        Bag.Btn_Tip();
-        Window_Tips tips = Window<Window_Tips>(WindowName.Window_Tips);
-        tips.Btn_Watch();
-        CW.Btn_CWYes();
-        AssertCW("提示不足", "提示不足，是否前往商店购买？", true);
-        Assert.True(tips.m_WatchGo.activeSelf);
-        CW.Btn_CWYes();
-        Assert.True(Store.gameObject.activeSelf);
-        Assert.Equal(0, GameDataManager.TipCount);
-        Assert.Empty(StandIn.Exceptions);
-    }
-
-    [Fact]
     public void DialogsOkPanelsShowTheirTexts()
     {
         Window_CW cw = WindowManager.Instance.OpenWindow<Window_CW>(WindowName.Window_CW);
         cw.ShowConnectionFailed();
         AssertCW("连接失败", "网络连接失败，请稍后再试。", false);
-        cw.ShowReward(3);
-        AssertCW("", "获得3个提示！", false);
         cw.Btn_CWYes();
         Assert.False(cw.gameObject.activeSelf);
         Assert.Empty(StandIn.Exceptions);

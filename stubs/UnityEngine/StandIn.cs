@@ -51,17 +51,18 @@ namespace UnityEngine
         {
             var go = new GameObject(name) { m_Asset = true };
             foreach (var t in components) go.AddComponent(t);
-            Engine.s_Assets[name] = go;
+            Engine.s_Assets[(name, typeof(GameObject))] = go;
             return go;
         }
 
-        // 把 c 空着的物体类序列化字段填上空白子物体（只一层）
+        // 把 c 空着的物体类序列化字段填上空白子物体（只一层）；游戏自己的脚本由宿主登记
         public static void Fill(Component c)
         {
             foreach (var f in Engine.Fields(c.GetType()))
             {
                 var e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                 if (!(e == typeof(GameObject) || e == typeof(Sprite) || e == typeof(AudioClip) || typeof(Component).IsAssignableFrom(e) && !e.IsAbstract)) continue;
+                if (typeof(MonoBehaviour).IsAssignableFrom(e) && e.Assembly != typeof(Engine).Assembly) continue;
                 if (f.FieldType.IsArray)
                 {
                     var a = (Array)f.GetValue(c);
@@ -121,7 +122,8 @@ namespace UnityEngine
         internal static readonly HashSet<GameObject> s_Objects = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
         internal static readonly List<MonoBehaviour> s_Frame = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
+        // 按名字和类型登记：同名的 Sprite 和预制体互不相干
+        internal static readonly Dictionary<(string, Type), Object> s_Assets = new Dictionary<(string, Type), Object>();
         static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
         const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -401,13 +403,13 @@ namespace UnityEngine
         // ---- 资源 ----
         internal static Object Load(string path, Type type)
         {
-            if (!s_Assets.TryGetValue(path, out var asset) || asset == null)
+            if (!s_Assets.TryGetValue((path, type), out var asset) || asset == null)
             {
                 asset = Placeholder(path, type);
                 if (asset == null) return null;
-                s_Assets[path] = asset;
+                s_Assets[(path, type)] = asset;
             }
-            return type.IsInstanceOfType(asset) ? asset : null;
+            return asset;
         }
 
         // 没登记的：文本读 Resources/ 下的文件；Sprite/AudioClip 给空白的；物体按同名 MonoBehaviour 做一个并填字段
