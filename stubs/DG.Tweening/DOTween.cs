@@ -6,7 +6,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, OutBack, OutBounce, Flash, InOutSine }
+    public enum Ease { Linear, OutQuad, InCubic, OutBack, OutBounce, Flash }
 
     public enum LoopType { Restart, Yoyo }
 

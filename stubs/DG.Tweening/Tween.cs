@@ -118,12 +118,8 @@ namespace DG.Tweening
             }
             switch (m_Ease)
             {
-                case Ease.InQuad: return t * t;
                 case Ease.OutQuad: return t * (2 - t);
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - 4 * (1 - t) * (1 - t) * (1 - t);
                 case Ease.OutBack:
                     {
                         const float s = 1.70158f;
@@ -136,7 +132,6 @@ namespace DG.Tweening
                     if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
                     t -= 2.625f / 2.75f;
                     return 7.5625f * t * t + 0.984375f;
-                case Ease.InOutSine: return 0.5f * (1 - MathF.Cos(MathF.PI * t));
                 default: return t; // Linear, Flash
             }
         }

@@ -32,14 +32,7 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize Banner = new AdSize(320, 50);
         public static readonly AdSize MediumRectangle = new AdSize(300, 250);
 
-        public int Width;
-        public int Height;
-
-        public AdSize(int width, int height)
-        {
-            Width = width;
-            Height = height;
-        }
+        public AdSize(int width, int height) { }
     }
 
     public enum AdPosition
@@ -54,10 +47,7 @@ namespace GoogleMobileAds.Api
         public double Amount;
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message;
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class BannerView
     {
@@ -154,7 +144,7 @@ namespace GoogleMobileAds.Common
         {
             if (onAdFailedToLoad != null)
             {
-                onAdFailedToLoad(ad, new AdFailedToLoadEventArgs { Message = "No fill" });
+                onAdFailedToLoad(ad, new AdFailedToLoadEventArgs());
             }
         }
     }

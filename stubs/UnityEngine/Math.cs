@@ -102,12 +102,8 @@ namespace UnityEngine
     [Serializable]
     public struct Keyframe
     {
-        public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) : this(time, value, 0, 0) { }
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-        }
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     [Serializable]
@@ -122,7 +118,7 @@ namespace UnityEngine
             set { m_Keys = (Keyframe[])value.Clone(); Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); }
         }
 
-        // 两帧之间用 Hermite 插值（出/入切线），范围外取端点值
+        // 两帧之间用切线为 0 的 Hermite 插值，范围外取端点值
         public float Evaluate(float t)
         {
             if (m_Keys.Length == 0) return 0;
@@ -132,8 +128,7 @@ namespace UnityEngine
                 Keyframe k0 = m_Keys[i - 1], k1 = m_Keys[i];
                 if (t > k1.time) continue;
                 float dt = k1.time - k0.time, s = (t - k0.time) / dt, s2 = s * s, s3 = s2 * s;
-                return (2 * s3 - 3 * s2 + 1) * k0.value + (s3 - 2 * s2 + s) * dt * k0.outTangent
-                    + (-2 * s3 + 3 * s2) * k1.value + (s3 - s2) * dt * k1.inTangent;
+                return (2 * s3 - 3 * s2 + 1) * k0.value + (-2 * s3 + 3 * s2) * k1.value;
             }
             return m_Keys[m_Keys.Length - 1].value;
         }

@@ -12,7 +12,6 @@ namespace UnityEngine
         internal static double s_Time, s_Real;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get { return (float)s_Time; } }
         public static float realtimeSinceStartup { get { return (float)s_Real; } }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1;
@@ -31,15 +30,9 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
 
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-    }
+    public enum SystemLanguage { English = 10, ChineseSimplified = 40 }
 
     public static class Application
     {
@@ -61,7 +54,7 @@ namespace UnityEngine
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, LandscapeRight = 4 }
 
     public static class Screen
     {
@@ -119,15 +112,12 @@ namespace UnityEngine
     }
 
     // 只在 Android 上用到；这里不是 Android，调用都返回默认值
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
         public T GetStatic<T>(string fieldName) { return default(T); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -111,26 +111,22 @@ namespace UnityEngine.UI
         public float preferredHeight { get { return m_Text.Length == 0 ? 0 : m_Text.Split('\n').Length * 30; } }
     }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable = true;
-    }
+    public class Selectable : UIBehaviour { }
 
     public class Button : Selectable, IPointerClickHandler
     {
         public UnityEvent onClick = new UnityEvent();
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && interactable) onClick.Invoke();
+            if (isActiveAndEnabled) onClick.Invoke();
         }
     }
 
     public class Slider : Selectable
     {
-        [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
-        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); } }
+        // 0 到 1
+        [SerializeField] float m_Value;
+        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
     }
 
     public class CanvasScaler : UIBehaviour
