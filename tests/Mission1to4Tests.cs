@@ -89,16 +89,18 @@ public class Mission1to4Tests : GameTest
     public void Mission3FishOpensTheExchangeThatRefusesAWrongPairAndTradesToSuccess()
     {
         GameDataManager.Mission = 3;
-        Play("click Btn_Start", "wait 12");
+        // 开场时遮罩挡着，点不到鱼
+        Play("click Btn_Start", "wait 1", "click GetM3Fish", "wait 11");
         Mission3 m = Now<Mission3>();
-        Assert.False(m.m_Cat1[1].enabled);
+        Assert.False(m.m_Cat1[1].enabled || Bag.ConatinsItem("M3Fish"));
         Assert.Equal(Text("10069"), m.m_ChatTexts[1].text);
         Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
 
+        // 没交出鱼，箱子点不开
         Pop3Exchange pop = m.m_pop3Exchange;
         Play("click SuitCase");
-        Assert.Equal(Text("10070"), UIRoot.Instance.m_TopText.text);
-        Play("click m_PopCloseMask", "click GetM3Fish", "wait 0.6", "click M3Fish", "click SuitCase", "click m_Triggers[0]");
+        Assert.False(pop.gameObject.activeSelf);
+        Play("click GetM3Fish", "wait 0.6", "click M3Fish", "click SetM3Fish", "click SuitCase", "click m_Triggers[0]");
         Assert.True(pop.isFish && !pop.m_Triggers[0].raycastTarget && !Bag.ConatinsItem("M3Fish"));
         Play("click m_DrugsBig[0]", "click m_FishsBig[0]");
         Assert.Equal(Text("10089"), UIRoot.Instance.m_TopText.text);

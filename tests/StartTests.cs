@@ -32,6 +32,7 @@ public class StartTests : GameTest
         GameManager.Instance.BackToStart();
         ClickStart();
         Assert.Equal(MissionName.Mission5, Current.m_MissionName);
+        Play("wait 10");
         GameDataManager.Mission = 9;
         GameManager.Instance.BackToStart();
         ClickStart();
@@ -59,6 +60,9 @@ public class StartTests : GameTest
         MissionManager.Instance.CloseAllPop();
         Assert.False(robocon.gameObject.activeSelf || hole.gameObject.activeSelf || ui.m_PopCloseMask.enabled);
 
+        // 开着弹窗点关卡里的东西，点在遮罩上，关掉弹窗
+        Play("click Robocon", "click GetM5Iron2");
+        Assert.False(robocon.gameObject.activeSelf || ui.m_PopCloseMask.enabled || Bag.ConatinsItem("M5Iron2"));
         Play("click Robocon");
         Bag.GetItem(GameDataManager.GetItemInfo("M6Control"), false);
         Play("click M6Control");

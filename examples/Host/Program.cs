@@ -1,6 +1,7 @@
 // The host's part: builds the root object, registers what the prefabs must hold beyond blank placeholders,
-// drives the frame loop and reads typed lines (click NAME | call TYPE.METHOD [int] | wait SECONDS | pause | resume | quit).
+// drives the frame loop and reads typed lines (click NAME | call TYPE.METHOD [int] | drag NAME DX DY | wait SECONDS | pause | resume | quit).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
@@ -10,11 +11,15 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    // 按钮带着的处理函数：TYPE.METHOD 和按钮所在处的名字
+    static readonly List<string[]> s_Carried = new List<string[]>();
+
     /// <summary>
     /// 搭建根对象（Canvas, CanvasScaler, UIRoot, GameManager），注册预制体
     /// </summary>
     public static GameManager Boot()
     {
+        s_Carried.Clear();
         GameObject sdk = StandIn.Prefab("NorvarioSdk/NorvarioSdk");
         AdManager ad = Child(sdk, "AD_Prefab").AddComponent<AdManager>();
         StandIn.Fill(ad);
@@ -38,7 +43,7 @@ public static class Program
         bag.m_SkipGo.SetActive(false);
         bag.m_SkipBg.SetActive(false);
         bag.m_CombiInfos = new[] { new CSInfo { m_Part1Name = "M2WoolBall", m_Part2Name = "M2FishBone", m_CombiName = new[] { "M2Guitar" }, m_Step = 2 } };
-        bag.m_SplitInfos = new[] { new CSInfo { m_Part1Name = "M7Block", m_CombiName = new[] { "M7Nail" }, m_Destroy2 = false } };
+        bag.m_SplitInfos = new[] { new CSInfo { m_Part1Name = "M7Block", m_CombiName = new[] { "M7Nail" }, m_Step = 14, m_Destroy2 = false } };
 
         Window_Store store = StandIn.Prefab("Window_Store", typeof(Window_Store)).GetComponent<Window_Store>();
         store.m_StoreItems = new StoreItemTest[4];
@@ -68,6 +73,11 @@ public static class Program
         ui.m_LoadingBg.color = Color.clear;
         ui.m_LoadingBg.raycastTarget = ui.m_PopCloseMask.enabled = false;
         ui.m_PopCloseMask.gameObject.AddComponent<Button>().onClick.AddListener(ui.Btn_ClosePop);
+        // 由下到上：关卡，弹窗遮罩，弹窗（底板在弹窗间），引导，窗口，加载遮罩，暂停窗口
+        ui.m_PopBGTrans.SetParent(ui.m_PopPanel, false);
+        foreach (Component layer in new Component[] { ui.m_MissionPanel, ui.m_PopCloseMask, ui.m_PopPanel, ui.m_Guide, ui.m_WindowPanels[0], ui.m_LoadingBg, ui.m_WindowPanels[1] })
+            layer.transform.SetAsLastSibling();
+        Resources.Load<GameObject>("Window_Pause").GetComponent<Window_Pause>().m_Depth = 1;
         return root.AddComponent<GameManager>();
     }
 
@@ -76,7 +86,15 @@ public static class Program
     /// </summary>
     static void Missions()
     {
-        Mission<Mission1>(1);
+        // 桌子、吧台、咖啡依次打开；打架点猫所在的那处
+        Mission1 m1 = Mission<Mission1>(1);
+        m1.m_Triggers[1].raycastTarget = m1.m_Triggers[2].raycastTarget = false;
+        m1.m_Anim2[0].enabled = m1.m_Anim3[0].enabled = false;
+        Btn(m1.m_Triggers[0], m1.Btn_OnDesk);
+        Btn(m1.m_Triggers[1], m1.Btn_OnBar);
+        Btn(m1.m_Triggers[2], m1.Btn_DropCoffee);
+        foreach (Image cat in new[] { m1.m_Anim1[0], m1.m_Anim2[0], m1.m_Anim3[0] })
+            Btn(cat, m1.Btn_Fight);
 
         Mission2 m2 = Mission<Mission2>(2);
         m2.m_FishTrans.gameObject.AddComponent<Image>();
@@ -93,12 +111,11 @@ public static class Program
         m3.m_ShadowTrans[0].gameObject.AddComponent<Image>();
         m3.m_ShadowTrans[1].gameObject.AddComponent<Image>();
         Pop3Exchange exchange = m3.m_pop3Exchange = Pop<Pop3Exchange>(m3, "Pop3Exchange");
-        // 箱子：拿着鱼点它先交出鱼，再打开交换弹窗
+        // 交出鱼之后箱子才能点开交换
         exchange.m_SuitCaseTrigger = Spot(m3, "SuitCase");
-        OperationClick setFish = Op(exchange.m_SuitCaseTrigger, "SetM3Fish", "M3Fish");
-        setFish.m_InVisiables = new Image[0];
-        setFish.m_CantDoTopText = "";
+        exchange.m_SuitCaseTrigger.raycastTarget = false;
         Btn(exchange.m_SuitCaseTrigger, exchange.Btn_Open);
+        Op(Spot(m3, "SetM3Fish"), "SetM3Fish", "M3Fish").m_Raycasts = new[] { exchange.m_SuitCaseTrigger };
         StandIn.Fill(exchange);
         exchange.m_Triggers = exchange.m_Triggers[..1];
         exchange.m_Sprites = exchange.m_Sprites[..2];
@@ -153,14 +170,15 @@ public static class Program
         Mission6 m6 = Mission<Mission6>(15);
         m6.m_Screens[0].enabled = m6.m_Screens[1].enabled = false;
         m6.m_PanelLeftRoom = Pop<PanelBase>(m6, "LeftRoom");
+        Op(Spot(m6, "LeftRoomDoor"), "Btn_OpenLeftRoom", step: 7).m_InVisiables = new Image[0];
         Op(Spot(m6, "GetM6Key1"), "GetM6Key1", get: "M6Key1", step: 2);
         Op(Spot(m6, "SetM6Key1"), "SetM6Key1", "M6Key1", step: 3);
         Op(Spot(m6, "GetM6Key2"), "GetM6Key2", get: "M6Key2", step: 4);
         Op(Spot(m6, "SetM6Key2"), "SetM6Key2", "M6Key2", step: 5);
         Op(Spot(m6, "GetM6Control"), "GetM6Control", get: "M6Control", step: 6);
-        // 遥控器留着，还要开电视
-        Op(Spot(m6, "OpenRobot"), "OpenRobot", "M6Control", step: 8).m_DeleteItemNames = new string[0];
         BagPop6Control control = StandIn.Prefab("M6Control", typeof(BagPop6Control)).GetComponent<BagPop6Control>();
+        // 遥控器弹窗上的开机器人键，遥控器留着，还要开电视
+        Op(Spot(control, "OpenRobot"), "OpenRobot", "M6Control", step: 8).m_DeleteItemNames = new string[0];
         StandIn.Fill(control);
         control.m_Triggers = control.m_Triggers[..4];
         control.m_Key = 18;
@@ -174,11 +192,18 @@ public static class Program
         colours.m_Key = new[] { 1, 2 };
         colours.m_RayCast = new[] { tv };
         colours.m_Step = 10;
-        Btn(Spot(m6, "Colours"), colours.Btn_Open);
+        // 颜色锁在左边的房间里
+        Image board = Spot(m6.m_PanelLeftRoom, "Colours");
+        Btn(board, colours.Btn_Open);
+        Op(board, "", step: 9).m_InVisiables = new Image[0];
+        // 电视里的猫
+        Op(m6.m_Screens[0], "Btn_CatClick", step: 12).m_InVisiables = new Image[0];
         Pop6Kitchen kitchen = Pop<Pop6Kitchen>(m6, "Pop6Kitchen");
         StandIn.Fill(kitchen);
         kitchen.m_Hamburger.enabled = false;
-        Btn(Spot(m6, "Kitchen"), kitchen.Btn_Open);
+        Image kitchenDoor = Spot(m6, "Kitchen");
+        Btn(kitchenDoor, kitchen.Btn_Open);
+        Op(kitchenDoor, "", step: 14).m_InVisiables = new Image[0];
         foreach (string food in new[] { "M6Pork", "M6Vagetables", "M6Tomato", "M6Bread" })
             Op(Spot(m6, "Get" + food), "Get" + food, get: food, step: 13);
         Pop6Fountain fountain = Pop<Pop6Fountain>(m6, "Pop6Fountain");
@@ -204,9 +229,16 @@ public static class Program
             glass.enabled = false;
         m7.m_GetKeyTrigger.raycastTarget = m7.m_OutTrigger.raycastTarget = false;
         m7.m_Anim2[0].gameObject.SetActive(false);
-        Op(m7.m_SetRockerTrigger, "SetM7Rocker", "M7Rocker");
+        Op(m7.m_SetRockerTrigger, "SetM7Rocker", "M7Rocker", step: 4);
         Btn(m7.m_SetUmbrealla, m7.Btn_SetUmbrealla);
+        // 雨伞碰了台灯，台灯上的摇杆才够得着
+        m7.m_LampTrigger = m7.m_GetRockerTrigger;
+        m7.m_LampTrigger.raycastTarget = false;
         Btn(m7.m_GetRockerTrigger, m7.Btn_GetRocker);
+        // 窗锁打开后关着的窗换成开着的窗
+        m7.m_WindowOpen.enabled = false;
+        Btn(m7.m_WindowClose, m7.Btn_UnLockWindow);
+        Btn(m7.m_WindowOpen, m7.Btn_OpenWindow);
         Btn(m7.m_GetKeyTrigger, m7.Btn_GetKey);
         Btn(m7.m_GetHandleTrigger, m7.Btn_GetHandle);
         Btn(m7.m_GetNailTrigger, m7.Btn_GetNail);
@@ -214,7 +246,7 @@ public static class Program
         Pop7Desk desk = Pop<Pop7Desk>(m7, "m_PopDesk");
         desk.m_Key1 = "01";
         desk.m_Key2 = "21";
-        Pop7RockerDrag rocker = Child(desk.gameObject, "Rocker").AddComponent<Pop7RockerDrag>();
+        Pop7RockerDrag rocker = Spot(desk, "Rocker").gameObject.AddComponent<Pop7RockerDrag>();
         rocker.m_Pop = desk;
         rocker.m_MaxDistance = 50;
         m7.m_PopDesk = desk;
@@ -222,15 +254,19 @@ public static class Program
         StandIn.Fill(shelf);
         shelf.m_Triggers = shelf.m_Triggers[..11];
         shelf.m_Key = "5067";
-        shelf.m_Step = 9;
+        shelf.m_Step = 8;
         m7.m_PopBookShelf = shelf;
         LockClickBase door7 = Pop<LockClickBase>(m7, "m_PopDoorLock");
         StandIn.Fill(door7);
         door7.m_Triggers = door7.m_Triggers[..4];
         door7.m_Key = "1302";
         door7.m_OperationName = "OpenDoor";
-        door7.m_Step = 10;
+        door7.m_Step = 9;
         door7.m_CompleteClose = true;
+        // 门锁开了才能去第二个房间
+        door7.m_RayCast = new[] { Spot(m7, "Door") };
+        door7.m_RayCast[0].raycastTarget = false;
+        Btn(door7.m_RayCast[0], m7.Btn_Next);
         m7.m_PopDoorLock = door7;
         Pop7Gift gift = Pop<Pop7Gift>(m7, "m_PopGift");
         StandIn.Fill(gift);
@@ -244,14 +280,15 @@ public static class Program
         StandIn.Fill(paint);
         paint.m_Key = "02";
         paint.m_Nail.raycastTarget = false;
-        Op(paint.m_Nail, "GetM7Nail", get: "M7Nail", step: 8);
-        Pop7PaintDrag drag = Child(paint.gameObject, "PaintDrag").AddComponent<Pop7PaintDrag>();
+        Op(paint.m_Nail, "GetM7Nail", get: "M7Nail", step: 12);
+        Pop7PaintDrag drag = paint.m_Paint.gameObject.AddComponent<Pop7PaintDrag>();
         drag.m_Pop = paint;
         drag.m_MaxDistance = 50;
         m7.m_PopPaint = paint;
         m7.m_PopWindow = Pop<PopBase>(m7, "m_PopWindow");
         Op(Spot(m7.m_PopWindow, "SetM7Handle"), "SetM7Handle", "M7Handle");
         Op(Spot(m7.m_PopWindow, "SetM7Key"), "SetM7Key", "M7Key");
+        Btn(Spot(m7.m_PopWindow, "SetM7Nail"), m7.Btn_SetNail);
 
         Mission8 m8 = Mission<Mission8>(12);
         m8.m_PostWanted.color = Color.clear;
@@ -263,7 +300,7 @@ public static class Program
         cube.m_mainMagicCubes = cube.m_mainMagicCubes[..9];
         cube.m_Key = "312564078";
         cube.m_GetItemNames = new[] { "M8Poster" };
-        cube.m_Step = 9;
+        cube.m_Step = 10;
         cube.gameObject.AddComponent<ComponentSkip>().m_SkipID = "SkipM8Door";
         Btn(Spot(m8, "CubeDoor"), cube.Btn_Open);
         Pop8ScreenLock screen = Pop<Pop8ScreenLock>(m8, "Pop8ScreenLock");
@@ -273,7 +310,7 @@ public static class Program
         {
             screen.m_GetWines[i] = Spot(m8, "GetM8Wine" + (i + 1));
             screen.m_GetWines[i].enabled = false;
-            Op(screen.m_GetWines[i], "GetM8Wine" + (i + 1), get: "M8Wine" + (i + 1), step: 3);
+            Op(screen.m_GetWines[i], "GetM8Wine" + (i + 1), get: "M8Wine" + (i + 1), step: i < 2 ? 3 : 4);
         }
         screen.m_SetPosterTrigger = Spot(m8, "SetM8Poster");
         Op(screen.m_SetPosterTrigger, "SetM8Poster", "M8Poster", step: 13);
@@ -286,12 +323,12 @@ public static class Program
         Op(Spot(m8, "GetM8Wine4"), "GetM8Wine4", get: "M8Wine4", step: 2);
         Op(Spot(m8, "GetM8Wine5"), "GetM8Wine5", get: "M8Wine5", step: 2);
         Btn(m8.m_SetWineTrigger, m8.SetM8Wines);
-        Op(Spot(m8, "GetM8FishRope"), "GetM8FishRope", get: "M8FishRope");
+        Op(Spot(m8, "GetM8FishRope"), "GetM8FishRope", get: "M8FishRope", step: 6);
         Op(m8.m_FishRope, "SetM8FishRope", "M8FishRope", step: 7);
-        Op(m8.m_Plates[1], "GetM8Fish", get: "M8Fish");
-        Op(m8.m_Plates[2], "GetM8YellowFlower", get: "M8YellowFlower");
-        Op(Spot(m8, "SetM8Fish"), "SetM8Fish", "M8Fish");
-        Op(Spot(m8, "SetM8YellowFlower"), "SetM8YellowFlower", "M8YellowFlower", step: 8);
+        Op(m8.m_Plates[1], "GetM8Fish", get: "M8Fish", step: 8);
+        Op(m8.m_Plates[2], "GetM8YellowFlower", get: "M8YellowFlower", step: 8);
+        Op(Spot(m8, "SetM8Fish"), "SetM8Fish", "M8Fish", step: 9);
+        Op(Spot(m8, "SetM8YellowFlower"), "SetM8YellowFlower", "M8YellowFlower", step: 9);
     }
 
     static T Mission<T>(int stepMax) where T : MissionBase
@@ -321,6 +358,7 @@ public static class Program
     static void Btn(Image at, UnityAction call)
     {
         at.gameObject.AddComponent<Button>().onClick.AddListener(call);
+        s_Carried.Add(new[] { call.Target.GetType().Name + "." + call.Method.Name, at.name });
     }
 
     // 点击操作：选中 select 时做 operation 并用掉它，得到 get，做完自己隐去
@@ -354,7 +392,7 @@ public static class Program
     }
 
     /// <summary>
-    /// 一行输入：click NAME | call TYPE.METHOD [int] | wait SECONDS | pause | resume
+    /// 一行输入：click NAME | call TYPE.METHOD [int] | drag NAME DX DY | wait SECONDS | pause | resume
     /// </summary>
     public static void Line(string line)
     {
@@ -365,47 +403,107 @@ public static class Program
         if (words[0] == "wait" && words.Length > 1)
             StandIn.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
         else if (words[0] == "click" && words.Length > 1)
-            Click(root, words[1]);
+            Click(Clickable(root, words[1]), words[1]);
         else if (words[0] == "call" && words.Length > 1)
             Call(root, words[1], words.Length > 2 ? words[2] : null);
+        else if (words[0] == "drag" && words.Length > 3)
+            Drag(Clickable(root, words[1]), words[1], new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
         else if (words[0] == "pause" || words[0] == "resume")
             StandIn.Pause(words[0] == "pause");
         else
-            Console.WriteLine("? click NAME | call TYPE.METHOD [int] | wait SECONDS | pause | resume | quit");
+            Console.WriteLine("? click NAME | call TYPE.METHOD [int] | drag NAME DX DY | wait SECONDS | pause | resume | quit");
         StandIn.Step();
     }
 
-    // 点名字的可点物体，或背包里这个名字的道具
-    static void Click(Transform root, string name)
+    // 名字的可点物体，或背包里这个名字的道具（点它的点击区）
+    static GameObject Clickable(Transform root, string name)
     {
-        GameObject go = FindActive(root, t =>
+        return FindActive(root, t =>
         {
-            Graphic graphic = t.GetComponent<Graphic>();
             BagItem item = t.GetComponent<BagItem>();
-            bool named = t.name == name || item != null && item.m_Info != null && item.m_Info.m_ItemName == name;
-            return named && (graphic == null || graphic.enabled && graphic.raycastTarget) ? t.gameObject : null;
+            if (item != null)
+                return item.m_Info != null && item.m_Info.m_ItemName == name && Hit(item.m_Trigger) ? t.gameObject : null;
+            Graphic graphic = t.GetComponent<Graphic>();
+            return t.name == name && (graphic == null || Hit(graphic)) ? t.gameObject : null;
         });
+    }
+
+    static bool Hit(Graphic graphic)
+    {
+        return graphic.enabled && graphic.raycastTarget && graphic.gameObject.activeInHierarchy;
+    }
+
+    // 点下去落在谁身上：加载遮罩挡住下面的一切；开着弹窗时，关卡里的点落在弹窗遮罩上
+    static GameObject Receiver(GameObject go, string name)
+    {
+        UIRoot ui = UIRoot.Instance;
         if (go == null)
             Console.WriteLine("nothing to click: " + name);
+        else if (Hit(ui.m_LoadingBg) && !Over(go.transform, ui.m_LoadingBg.transform))
+            Console.WriteLine("busy: " + name);
+        else if (Hit(ui.m_PopCloseMask) && go != ui.m_PopCloseMask.gameObject && !Over(go.transform, ui.m_PopCloseMask.transform))
+            return ui.m_PopCloseMask.gameObject;
         else
-        {
-            // 鼠标在物体处按下、松开，松开那一帧送出点击
-            StandIn.SetMouse(go.transform.position, true);
-            StandIn.Step();
-            StandIn.SetMouse(go.transform.position, false);
-            ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { position = go.transform.position }, ExecuteEvents.pointerClickHandler);
-        }
+            return go;
+        return null;
+    }
+
+    // a 画在 b 上面：UIRoot 里按层级先后，子物体在父物体之上
+    static bool Over(Transform a, Transform b)
+    {
+        return string.CompareOrdinal(Order(a), Order(b)) > 0;
+    }
+
+    static string Order(Transform t)
+    {
+        string order = "";
+        for (; t.parent != null; t = t.parent)
+            order = t.GetSiblingIndex().ToString("D4") + "." + order;
+        return order;
+    }
+
+    static void Click(GameObject go, string name)
+    {
+        go = Receiver(go, name);
+        if (go == null)
+            return;
+        // 鼠标在物体处按下、松开，松开那一帧送出点击
+        StandIn.SetMouse(go.transform.position, true);
+        StandIn.Step();
+        StandIn.SetMouse(go.transform.position, false);
+        ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { position = go.transform.position }, ExecuteEvents.pointerClickHandler);
+    }
+
+    static void Drag(GameObject go, string name, Vector2 delta)
+    {
+        go = Receiver(go, name);
+        if (go == null)
+            return;
+        PointerEventData data = new PointerEventData(EventSystem.current) { position = go.transform.position, delta = delta };
+        ExecuteEvents.Execute(go, data, ExecuteEvents.beginDragHandler);
+        ExecuteEvents.Execute(go, data, ExecuteEvents.dragHandler);
+        ExecuteEvents.Execute(go, data, ExecuteEvents.endDragHandler);
     }
 
     static void Call(Transform root, string target, string argument)
     {
+        // 按钮带着的处理函数只能按那个按钮
+        string[] carried = s_Carried.Find(c => c[0] == target && Clickable(root, c[1]) != null) ?? s_Carried.Find(c => c[0] == target);
+        if (carried != null)
+        {
+            Click(Clickable(root, carried[1]), carried[1]);
+            return;
+        }
         string[] parts = target.Split('.');
         MonoBehaviour mb = parts.Length == 2 ? FindActive(root, t => Array.Find(t.GetComponents<MonoBehaviour>(), c => c.enabled && c.GetType().Name == parts[0])) : null;
         MethodInfo method = mb == null ? null : mb.GetType().GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance, null,
             argument == null ? Type.EmptyTypes : new[] { typeof(int) }, null);
+        GameObject go = method == null ? null : Receiver(mb.gameObject, target);
         if (method == null)
             Console.WriteLine("no such handler: " + target);
-        else
+        else if (go != null && go != mb.gameObject)
+            Click(go, target);
+        else if (go != null)
         {
             try { method.Invoke(mb, argument == null ? null : new object[] { int.Parse(argument) }); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }

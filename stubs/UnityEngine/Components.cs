@@ -60,6 +60,7 @@ namespace UnityEngine
 
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
+        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
         public void SetAsLastSibling()
         {
             if (m_Parent == null) return;
