@@ -465,8 +465,12 @@ public static class Program
     static void Click(GameObject go, string name)
     {
         go = Receiver(go, name);
-        if (go == null)
-            return;
+        if (go != null)
+            Press(go);
+    }
+
+    static void Press(GameObject go)
+    {
         // 鼠标在物体处按下、松开，松开那一帧送出点击
         StandIn.SetMouse(go.transform.position, true);
         StandIn.Step();
@@ -487,11 +491,14 @@ public static class Program
 
     static void Call(Transform root, string target, string argument)
     {
-        // 按钮带着的处理函数只能按那个按钮
-        string[] carried = s_Carried.Find(c => c[0] == target && Clickable(root, c[1]) != null) ?? s_Carried.Find(c => c[0] == target);
-        if (carried != null)
+        // 按钮带着的处理函数只能按那个按钮（有几个时按点得到的那个）
+        List<string[]> buttons = s_Carried.FindAll(c => c[0] == target);
+        if (buttons.Count > 0)
         {
-            Click(Clickable(root, carried[1]), carried[1]);
+            GameObject button = null;
+            foreach (string[] b in buttons)
+                button = button ?? Clickable(root, b[1]);
+            Click(button, buttons[0][1]);
             return;
         }
         string[] parts = target.Split('.');
@@ -502,7 +509,7 @@ public static class Program
         if (method == null)
             Console.WriteLine("no such handler: " + target);
         else if (go != null && go != mb.gameObject)
-            Click(go, target);
+            Press(go);
         else if (go != null)
         {
             try { method.Invoke(mb, argument == null ? null : new object[] { int.Parse(argument) }); }
