@@ -96,11 +96,12 @@ public class Mission1to4Tests : GameTest
         Assert.Equal(Text("10069"), m.m_ChatTexts[1].text);
         Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
 
-        // 没交出鱼，箱子点不开
+        // 没交出鱼，箱子里没有可以交换的东西，锁点不动
         Pop3Exchange pop = m.m_pop3Exchange;
-        Play("click SuitCase");
-        Assert.False(pop.gameObject.activeSelf);
-        Play("click GetM3Fish", "wait 0.6", "click M3Fish", "click SetM3Fish", "click SuitCase", "click m_Triggers[0]");
+        Play("click SuitCase", "click m_Triggers[0]");
+        Assert.True(pop.gameObject.activeSelf && pop.m_MyKey[0] == 0);
+        Assert.Equal(Text("10070"), UIRoot.Instance.m_TopText.text);
+        Play("click m_PopCloseMask", "click GetM3Fish", "wait 0.6", "click SuitCase", "click M3Fish", "click SetM3Fish", "click m_Triggers[0]");
         Assert.True(pop.isFish && !pop.m_Triggers[0].raycastTarget && !Bag.ConatinsItem("M3Fish"));
         Play("click m_DrugsBig[0]", "click m_FishsBig[0]");
         Assert.Equal(Text("10089"), UIRoot.Instance.m_TopText.text);

@@ -29,7 +29,7 @@ public class Mission5to8Tests : GameTest
         Assert.Equal(3, m.m_StepNow);
         Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
 
-        Play("click Robocon", "call Pop5Robocon.Btn_HoleClick 0", "click m_Iron", "wait 0.6", "click m_PopCloseMask", "click m_PopCloseMask", "click GetM5Iron2", "wait 0.6");
+        Play("click Robocon", "click m_Turnips[0]", "click m_HoleTriggers[0]", "click m_Iron", "wait 0.6", "click m_PopCloseMask", "click m_PopCloseMask", "click GetM5Iron2", "wait 0.6");
         Assert.Equal(5, m.m_StepNow);
         Play("click m_SetIronTrigger", "click M5Iron1", "click m_SetIronTrigger");
         Assert.True(m.m_Irons[0].enabled);

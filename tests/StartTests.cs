@@ -49,14 +49,14 @@ public class StartTests : GameTest
         PopBase robocon = Top<Pop5Robocon>();
         Assert.Same(ui.m_PopPanel, robocon.transform.parent);
         Assert.True(ui.m_PopCloseMask.enabled && ui.m_PopBGTrans.gameObject.activeSelf);
-        Play("call Pop5Robocon.Btn_HoleClick 0");
+        Play("click m_Turnips[0]", "click m_HoleTriggers[0]");
         PopBase hole = Top<PopBase>();
         Assert.False(ui.m_PopBGTrans.gameObject.activeSelf);
         Play("click m_PopCloseMask");
         Assert.False(hole.gameObject.activeSelf);
         Assert.True(ui.m_PopCloseMask.enabled && ui.m_PopBGTrans.gameObject.activeSelf);
         Assert.Same(robocon, Top<PopBase>());
-        Play("call Pop5Robocon.Btn_HoleClick 0");
+        Play("click m_HoleTriggers[0]");
         MissionManager.Instance.CloseAllPop();
         Assert.False(robocon.gameObject.activeSelf || hole.gameObject.activeSelf || ui.m_PopCloseMask.enabled);
 

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -42,8 +43,23 @@ public static class Program
         bag.m_FloatingPrefab = StandIn.Prefab("Floating", typeof(Image));
         bag.m_SkipGo.SetActive(false);
         bag.m_SkipBg.SetActive(false);
+        Btn(bag.m_SkipGo.transform, bag.Btn_Skip);
+        // 特写开着才点得到
+        bag.m_CSIcon.enabled = bag.m_CSBg.enabled = bag.m_CloseSettingTrigger.enabled = false;
+        Btn(bag.m_CSIcon, bag.Btn_BigIconClick);
+        Btn(bag.m_CSBg, bag.Btn_CloseBig);
+        Btn(bag.m_CloseSettingTrigger, bag.Btn_CloseSetting);
         bag.m_CombiInfos = new[] { new CSInfo { m_Part1Name = "M2WoolBall", m_Part2Name = "M2FishBone", m_CombiName = new[] { "M2Guitar" }, m_Step = 2 } };
         bag.m_SplitInfos = new[] { new CSInfo { m_Part1Name = "M7Block", m_CombiName = new[] { "M7Nail" }, m_Step = 14, m_Destroy2 = false } };
+
+        // 下一关和更多游戏在成功画面里
+        Window_Result result = StandIn.Prefab("Window_Result", typeof(Window_Result)).GetComponent<Window_Result>();
+        StandIn.Fill(result);
+        result.m_NextGo.transform.SetParent(result.m_ResultGos[0].transform, false);
+        result.m_MoreGameGo.transform.SetParent(result.m_ResultGos[0].transform, false);
+        Btn(result.m_NextGo.transform, result.Btn_Next);
+        Btn(result.m_MoreGameGo.transform, result.Btn_MoreGame);
+        Btn(result.m_OtherButton.transform, result.Btn_Other);
 
         Window_Store store = StandIn.Prefab("Window_Store", typeof(Window_Store)).GetComponent<Window_Store>();
         store.m_StoreItems = new StoreItemTest[4];
@@ -111,13 +127,13 @@ public static class Program
         m3.m_ShadowTrans[0].gameObject.AddComponent<Image>();
         m3.m_ShadowTrans[1].gameObject.AddComponent<Image>();
         Pop3Exchange exchange = m3.m_pop3Exchange = Pop<Pop3Exchange>(m3, "Pop3Exchange");
-        // 交出鱼之后箱子才能点开交换
         exchange.m_SuitCaseTrigger = Spot(m3, "SuitCase");
-        exchange.m_SuitCaseTrigger.raycastTarget = false;
         Btn(exchange.m_SuitCaseTrigger, exchange.Btn_Open);
-        Op(Spot(m3, "SetM3Fish"), "SetM3Fish", "M3Fish").m_Raycasts = new[] { exchange.m_SuitCaseTrigger };
         StandIn.Fill(exchange);
         exchange.m_Triggers = exchange.m_Triggers[..1];
+        // 在箱子里交出鱼之后才能点交换的锁
+        exchange.m_Triggers[0].raycastTarget = false;
+        Op(Spot(exchange, "SetM3Fish"), "SetM3Fish", "M3Fish").m_Raycasts = exchange.m_Triggers;
         exchange.m_Sprites = exchange.m_Sprites[..2];
         exchange.m_Key = new[] { 1 };
         Op(Spot(m3, "GetM3Fish"), "GetM3Fish", get: "M3Fish");
@@ -152,6 +168,8 @@ public static class Program
         robocon.m_Turnips = robocon.m_Turnips[..2];
         robocon.m_HoleTriggers = robocon.m_HoleTriggers[..2];
         robocon.m_HoleTriggers[0].raycastTarget = robocon.m_HoleTriggers[1].raycastTarget = false;
+        Btn(robocon.m_Turnips, robocon.Btn_TurnipClick);
+        Btn(robocon.m_HoleTriggers, robocon.Btn_HoleClick);
         Btn(Spot(m5, "Robocon"), robocon.Btn_Open);
         Pop5DoorLock door5 = Pop<Pop5DoorLock>(m5, "Pop5DoorLock");
         StandIn.Fill(door5);
@@ -211,6 +229,8 @@ public static class Program
         fountain.m_Water.fillAmount = 0;
         fountain.m_Glass[1].color = Color.clear;
         fountain.m_GetTrigger.raycastTarget = false;
+        fountain.m_Trigger = fountain.m_Trigger[..2];
+        Btn(fountain.m_Trigger, fountain.Btn_SwitchClick);
         Op(fountain.m_GetTrigger, "GetM6Can", get: "M6Can", step: 15);
         Btn(Spot(m6, "Fountain"), fountain.Btn_Open);
 
@@ -229,7 +249,7 @@ public static class Program
             glass.enabled = false;
         m7.m_GetKeyTrigger.raycastTarget = m7.m_OutTrigger.raycastTarget = false;
         m7.m_Anim2[0].gameObject.SetActive(false);
-        Op(m7.m_SetRockerTrigger, "SetM7Rocker", "M7Rocker", step: 4);
+        OperationClick setRocker = Op(m7.m_SetRockerTrigger, "SetM7Rocker", "M7Rocker", step: 4);
         Btn(m7.m_SetUmbrealla, m7.Btn_SetUmbrealla);
         // 雨伞碰了台灯，台灯上的摇杆才够得着
         m7.m_LampTrigger = m7.m_GetRockerTrigger;
@@ -246,7 +266,11 @@ public static class Program
         Pop7Desk desk = Pop<Pop7Desk>(m7, "m_PopDesk");
         desk.m_Key1 = "01";
         desk.m_Key2 = "21";
-        Pop7RockerDrag rocker = Spot(desk, "Rocker").gameObject.AddComponent<Pop7RockerDrag>();
+        // 摇杆装上了才摇得动
+        Image rockerAt = Spot(desk, "Rocker");
+        rockerAt.raycastTarget = false;
+        setRocker.m_Raycasts = new[] { rockerAt };
+        Pop7RockerDrag rocker = rockerAt.gameObject.AddComponent<Pop7RockerDrag>();
         rocker.m_Pop = desk;
         rocker.m_MaxDistance = 50;
         m7.m_PopDesk = desk;
@@ -355,10 +379,20 @@ public static class Program
         return Child(parent.gameObject, name).AddComponent<Image>();
     }
 
-    static void Btn(Image at, UnityAction call)
+    static void Btn(Component at, UnityAction call)
     {
         at.gameObject.AddComponent<Button>().onClick.AddListener(call);
         s_Carried.Add(new[] { call.Target.GetType().Name + "." + call.Method.Name, at.name });
+    }
+
+    // 带 int 参数的按钮：第 i 个带 i
+    static void Btn(Image[] at, UnityAction<int> call)
+    {
+        for (int i = 0; i < at.Length; i++)
+        {
+            UnityEventTools.AddIntPersistentListener(at[i].gameObject.AddComponent<Button>().onClick, call, i);
+            s_Carried.Add(new[] { call.Target.GetType().Name + "." + call.Method.Name + " " + i, at[i].name });
+        }
     }
 
     // 点击操作：选中 select 时做 operation 并用掉它，得到 get，做完自己隐去
@@ -433,19 +467,31 @@ public static class Program
         return graphic.enabled && graphic.raycastTarget && graphic.gameObject.activeInHierarchy;
     }
 
-    // 点下去落在谁身上：加载遮罩挡住下面的一切；开着弹窗时，关卡里的点落在弹窗遮罩上
+    // 点下去落在谁身上：加载遮罩和开着的窗口（背包除外）挡住下面的一切；开着弹窗时，关卡里的点落在弹窗遮罩上
     static GameObject Receiver(GameObject go, string name)
     {
         UIRoot ui = UIRoot.Instance;
         if (go == null)
             Console.WriteLine("nothing to click: " + name);
-        else if (Hit(ui.m_LoadingBg) && !Over(go.transform, ui.m_LoadingBg.transform))
+        else if (Hit(ui.m_LoadingBg) && !Over(go.transform, ui.m_LoadingBg.transform) || Covered(go.transform))
             Console.WriteLine("busy: " + name);
         else if (Hit(ui.m_PopCloseMask) && go != ui.m_PopCloseMask.gameObject && !Over(go.transform, ui.m_PopCloseMask.transform))
             return ui.m_PopCloseMask.gameObject;
         else
             return go;
         return null;
+    }
+
+    static bool Covered(Transform t)
+    {
+        foreach (Transform panel in UIRoot.Instance.m_WindowPanels)
+            for (int i = 0; i < panel.childCount; i++)
+            {
+                Transform window = panel.GetChild(i);
+                if (window.gameObject.activeSelf && window.GetComponent<Window_Bag>() == null && t != window && !Over(t, window))
+                    return true;
+            }
+        return false;
     }
 
     // a 画在 b 上面：UIRoot 里按层级先后，子物体在父物体之上
@@ -492,7 +538,7 @@ public static class Program
     static void Call(Transform root, string target, string argument)
     {
         // 按钮带着的处理函数只能按那个按钮（有几个时按点得到的那个）
-        List<string[]> buttons = s_Carried.FindAll(c => c[0] == target);
+        List<string[]> buttons = s_Carried.FindAll(c => c[0] == (argument == null ? target : target + " " + argument));
         if (buttons.Count > 0)
         {
             GameObject button = null;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI, UnityEngine.EventSystems and UnityEngine.Events (Unity uGUI), headless: nothing renders.
+// Stand-in for UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events and UnityEditor.Events (Unity uGUI), headless: nothing renders.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -7,25 +7,39 @@ using UnityEngine.Events;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class UnityEvent
     {
-        readonly List<UnityAction> m_Calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) { m_Calls.Add(call); }
+        // 监听，和带 int 参数的持久调用（预制体里按钮填的 int 参数）
+        readonly List<(Delegate call, int arg)> m_Calls = new List<(Delegate, int)>();
+        public void AddListener(UnityAction call) { m_Calls.Add((call, 0)); }
+        internal void AddInt(UnityAction<int> call, int arg) { m_Calls.Add((call, arg)); }
         public void Invoke()
         {
-            foreach (var call in m_Calls.ToArray())
-                try { call(); } catch (Exception e) { Engine.Catch(e); }
+            foreach (var (call, arg) in m_Calls.ToArray())
+                try { if (call is UnityAction a) a(); else ((UnityAction<int>)call)(arg); } catch (Exception e) { Engine.Catch(e); }
         }
         // Instantiate 时像持久调用一样复制：指向被克隆对象的监听改指向克隆体
         internal UnityEvent Clone(Dictionary<Object, Object> map)
         {
             var e = new UnityEvent();
-            foreach (var call in m_Calls)
-                e.m_Calls.Add(call.Target is Object o && map.TryGetValue(o, out var n)
-                    ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), n, call.Method) : call);
+            foreach (var (call, arg) in m_Calls)
+                e.m_Calls.Add((call.Target is Object o && map.TryGetValue(o, out var n) ? Delegate.CreateDelegate(call.GetType(), n, call.Method) : call, arg));
             return e;
+        }
+    }
+}
+
+namespace UnityEditor.Events
+{
+    // Stand-in for UnityEditor.Events.UnityEventTools: how a prefab's button gets a persistent call with an int argument.
+    public static class UnityEventTools
+    {
+        public static void AddIntPersistentListener(UnityEngine.Events.UnityEvent unityEvent, UnityEngine.Events.UnityAction<int> call, int argument)
+        {
+            unityEvent.AddInt(call, argument);
         }
     }
 }
