@@ -44,7 +44,7 @@ public static class Program
         bag.m_SkipGo.SetActive(false);
         bag.m_SkipBg.SetActive(false);
         Btn(bag.m_SkipGo.transform, bag.Btn_Skip);
-        // 特写开着才点得到
+        // 特写和设置菜单开着才点得到
         bag.m_CSIcon.enabled = bag.m_CSBg.enabled = bag.m_CloseSettingTrigger.enabled = false;
         Btn(bag.m_CSIcon, bag.Btn_BigIconClick);
         Btn(bag.m_CSBg, bag.Btn_CloseBig);
@@ -473,7 +473,7 @@ public static class Program
         UIRoot ui = UIRoot.Instance;
         if (go == null)
             Console.WriteLine("nothing to click: " + name);
-        else if (Hit(ui.m_LoadingBg) && !Over(go.transform, ui.m_LoadingBg.transform) || Covered(go.transform))
+        else if (Covered(go.transform))
             Console.WriteLine("busy: " + name);
         else if (Hit(ui.m_PopCloseMask) && go != ui.m_PopCloseMask.gameObject && !Over(go.transform, ui.m_PopCloseMask.transform))
             return ui.m_PopCloseMask.gameObject;
@@ -482,9 +482,13 @@ public static class Program
         return null;
     }
 
+    // 挡在它上面的：是射线目标时的加载遮罩，开着的窗口（背包除外）
     static bool Covered(Transform t)
     {
-        foreach (Transform panel in UIRoot.Instance.m_WindowPanels)
+        UIRoot ui = UIRoot.Instance;
+        if (Hit(ui.m_LoadingBg) && !Over(t, ui.m_LoadingBg.transform))
+            return true;
+        foreach (Transform panel in ui.m_WindowPanels)
             for (int i = 0; i < panel.childCount; i++)
             {
                 Transform window = panel.GetChild(i);
