@@ -92,6 +92,8 @@ public class BagTests : GameTest
         Assert.Null(Bag.m_SelectedItem);
         Click(block);
         Bag.Btn_BigIconClick();
+        // 拆出的钉子占着积木的格子，下一个物品另用一格
+        Get("M5Key");
         Assert.False(Bag.ConatinsItem("M7Block") || Bag.m_CSIcon.enabled);
         Assert.True(Bag.ConatinsItem("M7Nail") && Bag.ConatinsItem("M7Pen"));
         Assert.Null(Bag.m_SelectedItem);

@@ -145,6 +145,8 @@ public class LockTests : GameTest
         b.m_PosX = 2;
         b.m_PosY = 1;
         b.m_SizeX = b.m_SizeY = b.m_MoveType = 1;
+        // 拖到尽头时浮点差一点点，也只走空出来的一格
+        b.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 30.1f);
         l.m_TargetItem = t;
         l.m_TargetX = 1;
         l.m_TargetY = 1;
@@ -155,10 +157,10 @@ public class LockTests : GameTest
         Assert.Equal(Vector2.zero, t.GetComponent<RectTransform>().anchoredPosition);
         Drag(b, new Vector2(0, -8));
         Assert.Equal(1, b.m_PosY);
-        Assert.Equal(Vector2.zero, b.GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(new Vector2(0, 30.1f), b.GetComponent<RectTransform>().anchoredPosition);
         Drag(b, new Vector2(0, 300));
         Assert.Equal(0, b.m_PosY);
-        Assert.Equal(new Vector2(0, 100), b.GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(new Vector2(0, 130.1f), b.GetComponent<RectTransform>().anchoredPosition);
         Assert.False(Opened(l));
 
         Drag(t, new Vector2(60, 0));

@@ -156,7 +156,8 @@ public class SdkTests : GameTest
         List<string> calls = new List<string>();
         object a = new object(), b = new object();
         NotificationCenter center = NotificationCenter.Instance;
-        center.addObserver(arg => calls.Add("a" + arg), a, NotificationName.RefreshLanguage);
+        // 通知途中自己退订，后面的照样收到
+        center.addObserver(arg => { calls.Add("a" + arg); center.RemoveObserver(a); }, a, NotificationName.RefreshLanguage);
         center.addObserver(arg => calls.Add("b" + arg), b, NotificationName.RefreshLanguage);
         center.addObserver(arg => calls.Add("p" + arg), a, NotificationName.RefreshPrice);
         center.DoNotificationCenter(NotificationName.RefreshLanguage, 1);

@@ -166,7 +166,7 @@ public class StartTests : GameTest
         ui.ShowBlack(true, () => shown++);
         Assert.True(shown == 2 && hidden == 1 && ui.m_LoadingBg.color == Color.black);
 
-        ui.CloseLoading();
+        ui.CloseLoading(true);
         Assert.False(ui.m_LoadingSign.enabled || ui.m_LoadingBg.raycastTarget);
         Assert.Equal(Color.clear, ui.m_LoadingBg.color);
         ui.ShowLoading();

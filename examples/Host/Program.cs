@@ -50,7 +50,7 @@ public static class Program
         Btn(bag.m_CSBg, bag.Btn_CloseBig);
         Btn(bag.m_CloseSettingTrigger, bag.Btn_CloseSetting);
         bag.m_CombiInfos = new[] { new CSInfo { m_Part1Name = "M2WoolBall", m_Part2Name = "M2FishBone", m_CombiName = new[] { "M2Guitar" }, m_Step = 2 } };
-        bag.m_SplitInfos = new[] { new CSInfo { m_Part1Name = "M7Block", m_CombiName = new[] { "M7Nail" }, m_Step = 14, m_Destroy2 = false } };
+        bag.m_SplitInfos = new[] { new CSInfo { m_Part1Name = "M7Block", m_CombiName = new[] { "M7Nail" }, m_Step = 14 } };
 
         // 下一关和更多游戏在成功画面里
         Window_Result result = StandIn.Prefab("Window_Result", typeof(Window_Result)).GetComponent<Window_Result>();
@@ -434,14 +434,16 @@ public static class Program
         if (words.Length == 0)
             return;
         Transform root = GameManager.Instance.transform;
-        if (words[0] == "wait" && words.Length > 1)
-            StandIn.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+        float x, y;
+        if (words[0] == "wait" && words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
+            StandIn.Run(x);
         else if (words[0] == "click" && words.Length > 1)
             Click(Clickable(root, words[1]), words[1]);
         else if (words[0] == "call" && words.Length > 1)
             Call(root, words[1], words.Length > 2 ? words[2] : null);
-        else if (words[0] == "drag" && words.Length > 3)
-            Drag(Clickable(root, words[1]), words[1], new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
+        else if (words[0] == "drag" && words.Length > 3 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+            && float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+            Drag(Clickable(root, words[1]), words[1], new Vector2(x, y));
         else if (words[0] == "pause" || words[0] == "resume")
             StandIn.Pause(words[0] == "pause");
         else
@@ -564,6 +566,7 @@ public static class Program
         {
             try { method.Invoke(mb, argument == null ? null : new object[] { int.Parse(argument) }); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            catch (FormatException) { Console.WriteLine("not a number: " + argument); }
         }
     }
 

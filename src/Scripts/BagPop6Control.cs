@@ -13,6 +13,7 @@ public class BagPop6Control: LockBase {
 		if(m_NowIndex >= 4){
 			if(m_MyKey==m_Key){
 				((Mission6)MissionManager.Instance.m_MissionNow).OpenTV2();
+				m_NowIndex=0;
 				m_MyKey = 1;
 			}else{
 				m_NowIndex=0;

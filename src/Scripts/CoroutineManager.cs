@@ -43,6 +43,7 @@ public class CoroutineManager : MonoBehaviour
 
     public void AddCoroutine(string Key, IEnumerator Routine)
     {
+        RemoveCoroutine(Key);
         m_CoroutineDic[Key] = Routine;
         StartCoroutine(Routine);
     }

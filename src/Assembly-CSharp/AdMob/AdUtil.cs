@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using GoogleMobileAds.Api;
 using GoogleMobileAds.Common;
@@ -66,7 +67,7 @@ public class AdUtil : MonoBehaviour
     /// 激励广告是否有广告
     /// </summary>
     public bool IsAdmobRewardAdInitOk = false;
-    Queue<Action> callbackQueue = new Queue<Action>();
+    ConcurrentQueue<Action> callbackQueue = new ConcurrentQueue<Action>();
 
     /// <summary>
     /// admob或广点通底部banner是否可用
@@ -112,7 +113,7 @@ public class AdUtil : MonoBehaviour
         {
             isReady = true;
         }
-        else if (m_MobInterstitial.IsLoaded())
+        else if (m_MobInterstitial != null && m_MobInterstitial.IsLoaded())
         {
             isReady = true;
         }
@@ -130,9 +131,9 @@ public class AdUtil : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        while (callbackQueue.Count > 0)
+        while (callbackQueue.TryDequeue(out Action callback))
         {
-            callbackQueue.Dequeue().Invoke();
+            callback.Invoke();
         }
 
         if (AdUtil.IsBuyAd)
@@ -389,7 +390,8 @@ public class AdUtil : MonoBehaviour
         {
             m_MobBannerView.Show();
 
-            m_MobRectBanner.Hide();
+            if (m_MobRectBanner != null)
+                m_MobRectBanner.Hide();
         }
     }
 
@@ -442,11 +444,12 @@ public class AdUtil : MonoBehaviour
     {
         if (IsCenterBannerInitOk)
         {
-            m_MobBannerView.Hide();
+            if (m_MobBannerView != null)
+                m_MobBannerView.Hide();
 
             m_MobRectBanner.Show();
         }
-        else
+        else if (m_MobRectBanner != null)
         {
             //方形banner 没准备好直接隐藏处理
             m_MobRectBanner.Hide();
@@ -544,7 +547,7 @@ public class AdUtil : MonoBehaviour
                 ShowInterstitialing();
                 GDTAdsMgr.Instance.ShowIntertertalAd();
             }
-            else if (m_MobInterstitial.IsLoaded())
+            else if (m_MobInterstitial != null && m_MobInterstitial.IsLoaded())
             {
                 ShowInterstitialing();
                 m_MobInterstitial.Show();
@@ -571,7 +574,7 @@ public class AdUtil : MonoBehaviour
         }
         else
         {
-            if (m_MobInterstitial.IsLoaded())
+            if (m_MobInterstitial != null && m_MobInterstitial.IsLoaded())
             {
                 ShowInterstitialing();
                 m_MobInterstitial.Show();
@@ -595,7 +598,6 @@ public class AdUtil : MonoBehaviour
                 ShowInterstitialing();
                 GDTAdsMgr.Instance.ShowIntertertalAd();
                 Debug.Log("插页全部未准备好 -- 显示广点通广告");
-                return;
             }
             else
             {

@@ -272,7 +272,12 @@ public class Window_Bag : WindowBase
                 if (GetCombiInfo(info, out cmobi))
                 {
                     CmobiOrSplit(cmobi, Item);
+                    CloseBig();
                     return;
+                }
+                if (m_CSIcon.enabled)
+                {
+                    CloseBig();
                 }
             }
             else if (info.m_ItemType == ItemType.Tip)
@@ -382,6 +387,7 @@ public class Window_Bag : WindowBase
         for (int i = 0; i < m_ItemList.Count; i++)
         {
             m_ItemList[i].Clear();
+            m_ItemPool.Push(m_ItemList[i]);
         }
         m_ItemList.Clear();
     }
@@ -451,7 +457,8 @@ public class Window_Bag : WindowBase
         if (Item == m_SelectedItem)
             m_SelectedItem = null;
 
-        m_ItemList.Remove(Item);
+        if (!m_ItemList.Remove(Item))
+            return;
 
         Item.Clear();
 

@@ -63,7 +63,7 @@ namespace Norvario.SDK
 			string strName = enumName.ToString();
 			if (notifyDic.ContainsKey(strName))
 			{
-				notifyDic[strName].ForEach(delegate (NotCenterStruct listener)
+				new List<NotCenterStruct>(notifyDic[strName]).ForEach(delegate (NotCenterStruct listener)
 				{
 					listener.action(args);
 				});

@@ -211,7 +211,7 @@ public class UIRoot : MonoBehaviour
         m_LoadingSignTweener.Pause();
         m_FadeLoadingTweener.Complete();
 
-        if (RightNow)
+        if (!RightNow)
         {
             m_FadeLoadingTweener.PlayBackwards();
         }

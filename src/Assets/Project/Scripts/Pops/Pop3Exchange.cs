@@ -132,6 +132,8 @@ public class Pop3Exchange : LockSpriteBase {
 				m_SuitCaseTrigger.raycastTarget = false;
 				MissionManager.Instance.m_MissionNow.SendMessage("TradeComplete", SendMessageOptions.DontRequireReceiver);
 				Btn_Close();
+			} else {
+				UIRoot.Instance.ShowTop("10089");
 			}
 		}
 	}

@@ -60,9 +60,9 @@ public class Panel4Fight : PanelBase {
 	public void CatPawClick(CatPawItem Item) {
 		Item.m_Trigger.raycastTarget = false;
 		Item.m_Anim.Play();
+		m_CatPaws.Remove(Item);
 		CoroutineManager.Instance.DelayStart(1, () => {
 			m_CatPawPool.Push(Item);
-			m_CatPaws.Remove(Item);
 		});
 		RectTransformUtility.ScreenPointToLocalPointInRectangle(m_ParticleParent, Input.mousePosition, Camera.main, out Vector2 pos);
 		m_ParticleTrans.anchoredPosition = pos;

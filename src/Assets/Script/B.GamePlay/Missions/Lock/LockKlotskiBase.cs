@@ -164,11 +164,11 @@ public class LockKlotskiBase : LockBase
             int gridX;
             if (posFinishX > 0)
             {
-                gridX = Mathf.CeilToInt(posFinishX / m_GridSize);
+                gridX = Mathf.Min(Mathf.CeilToInt(posFinishX / m_GridSize), Mathf.RoundToInt((maxX - startPos.x) / m_GridSize));
             }
             else
             {
-                gridX = Mathf.FloorToInt(posFinishX / m_GridSize);
+                gridX = Mathf.Max(Mathf.FloorToInt(posFinishX / m_GridSize), Mathf.RoundToInt((minX - startPos.x) / m_GridSize));
             }
             //修改格子信息
             startPos.x += gridX * m_GridSize;
@@ -195,11 +195,11 @@ public class LockKlotskiBase : LockBase
             int gridY;
             if (posFinishY > 0)
             {
-                gridY = Mathf.CeilToInt(posFinishY / m_GridSize);
+                gridY = Mathf.Min(Mathf.CeilToInt(posFinishY / m_GridSize), Mathf.RoundToInt((maxY - startPos.y) / m_GridSize));
             }
             else
             {
-                gridY = Mathf.FloorToInt(posFinishY / m_GridSize);
+                gridY = Mathf.Max(Mathf.FloorToInt(posFinishY / m_GridSize), Mathf.RoundToInt((minY - startPos.y) / m_GridSize));
             }
             //修改格子信息
             startPos.y += gridY * m_GridSize;

@@ -876,6 +876,7 @@ public class Mission7 : MissionBase
                 {
                     this.m_WindowFrame.DOAnchorPosY(225f, 0.5f, false);
                     this.m_OutTrigger.raycastTarget = true;
+                    base.m_StepNow = 0x12;
                 }
             }
             else
