@@ -94,12 +94,12 @@ public class Pop8DoorLock : LockBase
             m_MyKey[line + 2] = temp;
         }
 
-        string ss = string.Empty;
+        string key = string.Empty;
         for (int i = 0; i < m_MyKey.Length; i++)
         {
-            ss += m_MyKey[i];
+            key += m_MyKey[i];
         }
-        if (ss.Equals(m_Key))
+        if (key.Equals(m_Key))
         {
             LockOpen();
         }

@@ -37,16 +37,16 @@ public class BagTests : GameTest
         Assert.Equal(Vector3.one, key.m_IconTrans.localScale);
         Click(key);
         Bag.UseItem();
-        Assert.False(Bag.ConatinsItem("M5Key") || key.gameObject.activeSelf);
+        Assert.False(Bag.ContainsItem("M5Key") || key.gameObject.activeSelf);
         Assert.Null(Bag.m_SelectedItem);
 
         BagItem iron = Get("M5Iron1");
         Assert.Same(key, iron);
         Click(iron);
         Bag.UseItem(false);
-        Assert.True(Bag.ConatinsItem("M5Iron1") && Bag.IsSelect("M5Iron1"));
+        Assert.True(Bag.ContainsItem("M5Iron1") && Bag.IsSelect("M5Iron1"));
         Bag.DeleteItem("M5Iron1");
-        Assert.False(Bag.ConatinsItem("M5Iron1") || iron.gameObject.activeSelf);
+        Assert.False(Bag.ContainsItem("M5Iron1") || iron.gameObject.activeSelf);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -58,11 +58,11 @@ public class BagTests : GameTest
         Click(bone);
         Click(pen);
         Assert.Equal(pen, Bag.m_SelectedItem);
-        Assert.True(Bag.ConatinsItem("M2FishBone"));
+        Assert.True(Bag.ContainsItem("M2FishBone"));
         Click(bone);
         Click(ball);
-        Assert.False(Bag.ConatinsItem("M2WoolBall") || Bag.ConatinsItem("M2FishBone"));
-        Assert.True(Bag.ConatinsItem("M2Guitar"));
+        Assert.False(Bag.ContainsItem("M2WoolBall") || Bag.ContainsItem("M2FishBone"));
+        Assert.True(Bag.ContainsItem("M2Guitar"));
         Assert.Null(Bag.m_SelectedItem);
         Assert.Equal(2, MissionManager.Instance.m_MissionNow.m_StepNow);
         Assert.Empty(StandIn.Exceptions);
@@ -76,7 +76,7 @@ public class BagTests : GameTest
         Assert.True(Bag.m_CSIcon.enabled && Bag.m_CSBg.enabled);
         Assert.Equal(paper.m_Info.m_Sprite, Bag.m_CSIcon.sprite);
         Bag.Btn_BigIconClick();
-        Assert.True(Bag.ConatinsItem("M8Paper") && Bag.m_CSIcon.enabled);
+        Assert.True(Bag.ContainsItem("M8Paper") && Bag.m_CSIcon.enabled);
         Click(paper);
         Assert.False(Bag.m_CSIcon.enabled || Bag.m_CSBg.enabled);
         Assert.Null(Bag.m_SelectedItem);
@@ -94,8 +94,8 @@ public class BagTests : GameTest
         Bag.Btn_BigIconClick();
         // 拆出的钉子占着积木的格子，下一个物品另用一格
         Get("M5Key");
-        Assert.False(Bag.ConatinsItem("M7Block") || Bag.m_CSIcon.enabled);
-        Assert.True(Bag.ConatinsItem("M7Nail") && Bag.ConatinsItem("M7Pen"));
+        Assert.False(Bag.ContainsItem("M7Block") || Bag.m_CSIcon.enabled);
+        Assert.True(Bag.ContainsItem("M7Nail") && Bag.ContainsItem("M7Pen"));
         Assert.Null(Bag.m_SelectedItem);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -132,20 +132,20 @@ public class BagTests : GameTest
         Assert.Equal("X3", Bag.m_SkipText.text);
         Play("call Window_Bag.Btn_Skip");
         Assert.Equal("Not enough tips", Window<Window_CW>(WindowName.Window_CW).m_CWTitleText.text);
-        Assert.False(Bag.ConatinsItem("M8Poster"));
+        Assert.False(Bag.ContainsItem("M8Poster"));
         Play("call Window_CW.Btn_CWYes");
         Assert.True(Window<Window_Store>(WindowName.Window_Store).gameObject.activeSelf);
 
         GameDataManager.TipCount = 4;
         Play("call Window_Store.Btn_Close", "call Window_Bag.Btn_Skip");
-        Assert.True(Bag.ConatinsItem("M8Poster"));
+        Assert.True(Bag.ContainsItem("M8Poster"));
         Assert.Equal("1", Bag.m_TipCount.text);
         Assert.False(Bag.m_SkipGo.activeSelf);
 
         Play("call Window_Bag.Btn_Home", "call Window_CW.Btn_CWYes", "click Btn_Start", "wait 15", "click CubeDoor");
         Assert.False(Bag.m_SkipText.enabled || Bag.m_SkipBg.activeSelf);
         Play("call Window_Bag.Btn_Skip");
-        Assert.True(Bag.ConatinsItem("M8Poster"));
+        Assert.True(Bag.ContainsItem("M8Poster"));
         Assert.Equal(1, GameDataManager.TipCount);
         Assert.Empty(StandIn.Exceptions);
     }

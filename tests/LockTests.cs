@@ -86,8 +86,8 @@ public class LockTests : GameTest
 
         Tap(l, 2, 1);
         Assert.True(Opened(l));
-        Assert.False(Bag.ConatinsItem("M5Key"));
-        Assert.True(Bag.ConatinsItem("M5Iron1"));
+        Assert.False(Bag.ContainsItem("M5Key"));
+        Assert.True(Bag.ContainsItem("M5Iron1"));
         Assert.False(l.m_Triggers[0].raycastTarget);
         Assert.Equal(1, l.m_Visiable[0].color.a);
         Assert.True(l.m_Visiable[0].raycastTarget);
@@ -240,7 +240,7 @@ public class LockTests : GameTest
         Assert.Equal(90, robocon.m_Turnips[1].rectTransform.anchoredPosition.y, 1);
         Play("call Pop5Robocon.Btn_HoleClick 1", "click m_Iron");
         Assert.True(robocon.m_Hole.gameObject.activeSelf);
-        Assert.False(robocon.m_Iron.enabled || Bag.ConatinsItem("M5Iron1"));
+        Assert.False(robocon.m_Iron.enabled || Bag.ContainsItem("M5Iron1"));
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -268,13 +268,13 @@ public class LockTests : GameTest
         Click(iron);
         Click(op);
         Assert.Equal(LanguageManager.Instance.GetText("10002"), UIRoot.Instance.m_TopText.text);
-        Assert.True(Bag.ConatinsItem("M5Key"));
+        Assert.True(Bag.ContainsItem("M5Key"));
 
         Click(iron);
         Click(key);
         Click(op);
-        Assert.False(Bag.ConatinsItem("M5Key"));
-        Assert.True(Bag.ConatinsItem("M8Fish"));
+        Assert.False(Bag.ContainsItem("M5Key"));
+        Assert.True(Bag.ContainsItem("M8Fish"));
         Assert.Empty(StandIn.Exceptions);
     }
 }

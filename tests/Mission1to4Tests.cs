@@ -68,7 +68,7 @@ public class Mission1to4Tests : GameTest
         Play("click GetM2FishBone", "wait 0.6", "click GetM2FishBone");
         Assert.Equal(2, m.m_StepNow);
         Play("click M2WoolBall", "click M2FishBone", "click M2Guitar", "click SetM2Guitar", "wait 1");
-        Assert.False(Bag.ConatinsItem("M2Guitar"));
+        Assert.False(Bag.ContainsItem("M2Guitar"));
         Assert.True(m.m_PlayGo.activeSelf);
         Assert.False(m.m_NewsPaper.raycastTarget);
         Play("wait 12");
@@ -92,7 +92,7 @@ public class Mission1to4Tests : GameTest
         // 开场时遮罩挡着，点不到鱼
         Play("click Btn_Start", "wait 1", "click GetM3Fish", "wait 11");
         Mission3 m = Now<Mission3>();
-        Assert.False(m.m_Cat1[1].enabled || Bag.ConatinsItem("M3Fish"));
+        Assert.False(m.m_Cat1[1].enabled || Bag.ContainsItem("M3Fish"));
         Assert.Equal(Text("10069"), m.m_ChatTexts[1].text);
         Assert.False(UIRoot.Instance.m_LoadingBg.raycastTarget);
 
@@ -102,7 +102,7 @@ public class Mission1to4Tests : GameTest
         Assert.True(pop.gameObject.activeSelf && pop.m_MyKey[0] == 0);
         Assert.Equal(Text("10070"), UIRoot.Instance.m_TopText.text);
         Play("click m_PopCloseMask", "click GetM3Fish", "wait 0.6", "click SuitCase", "click M3Fish", "click SetM3Fish", "click m_Triggers[0]");
-        Assert.True(pop.isFish && !pop.m_Triggers[0].raycastTarget && !Bag.ConatinsItem("M3Fish"));
+        Assert.True(pop.isFish && !pop.m_Triggers[0].raycastTarget && !Bag.ContainsItem("M3Fish"));
         Play("click m_DrugsBig[0]", "click m_FishsBig[0]");
         Assert.Equal(Text("10089"), UIRoot.Instance.m_TopText.text);
         // 药 i 换鱼 {1, 3, 2, 0}[i]

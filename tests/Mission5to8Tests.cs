@@ -59,12 +59,12 @@ public class Mission5to8Tests : GameTest
         Play("click Btn_Start", "wait 10");
         Mission6 m = Now<Mission6>();
         Play("click GetM6Key1", "click GetM6Key2", "click GetM6Control", "wait 0.6", "click M6Key1", "click SetM6Key1", "click M6Key2", "click SetM6Key2");
-        Assert.False(Bag.ConatinsItem("M6Key1") || Bag.ConatinsItem("M6Key2"));
+        Assert.False(Bag.ContainsItem("M6Key1") || Bag.ContainsItem("M6Key2"));
         Play("click LeftRoomDoor", "wait 10", "call Mission6.Btn_PanelClose");
         Assert.Equal(7, m.m_StepNow);
         // 遥控器弹窗上的键开机器人，遥控器留着
         Play("click M6Control", "click OpenRobot", "wait 2");
-        Assert.True(Bag.ConatinsItem("M6Control") && Bag.m_SelectedItem == null);
+        Assert.True(Bag.ContainsItem("M6Control") && Bag.m_SelectedItem == null);
         Assert.Equal(55, m.m_RobotTrans.anchoredPosition.y, 1);
         Assert.Equal(8, m.m_StepNow);
 
@@ -90,11 +90,11 @@ public class Mission5to8Tests : GameTest
             "click M6Tomato", "call Pop6Kitchen.Btn_SetFood", "call Pop6Kitchen.Btn_SetSeasoning 1", "click M6Bread", "call Pop6Kitchen.Btn_SetFood",
             "call Pop6Kitchen.Btn_Finish", "call Pop6Kitchen.Btn_SetFood");
         Assert.True(kitchen.m_Hamburger.enabled && m.m_isCookedFoodFinish);
-        Assert.False(Bag.ConatinsItem("M6Control") || Bag.ConatinsItem("M6Bread"));
+        Assert.False(Bag.ContainsItem("M6Control") || Bag.ContainsItem("M6Bread"));
 
         Play("click Fountain", "click Fountain", "call Pop6Fountain.Btn_SwitchClick 1", "call Pop6Fountain.Btn_SwitchClick 1", "wait 0.5", "click m_GetTrigger");
         Pop6Fountain fountain = Top<Pop6Fountain>();
-        Assert.False(fountain.m_Water.fillAmount > 0 || Bag.ConatinsItem("M6Can"));
+        Assert.False(fountain.m_Water.fillAmount > 0 || Bag.ContainsItem("M6Can"));
         foreach (char c in "00100110")
             Play("call Pop6Fountain.Btn_SwitchClick " + c);
         Play("wait 0.5");
@@ -104,7 +104,7 @@ public class Mission5to8Tests : GameTest
         Play("call Mission6.DownMask", "wait 1");
         Assert.True(m.m_CatJump[0].color.a == 1 && m.m_CatJump[3].color.a == 0);
         Play("click Fountain", "click m_GetTrigger");
-        Assert.True(Bag.ConatinsItem("M6Can"));
+        Assert.True(Bag.ContainsItem("M6Can"));
         Play("wait 40");
         Assert.False(m.m_DogStand.enabled || m.m_CatStand[0].enabled);
         AssertSuccess(7);
@@ -145,7 +145,7 @@ public class Mission5to8Tests : GameTest
         Assert.True(m.m_Cats1[2].activeSelf && m.m_StepComplete[4]);
 
         Play("click Door", "call Mission7.Btn_OpenGift", "click m_Triggers[0]", "click m_Triggers[1]", "click m_Triggers[1]", "click m_PopCloseMask", "call Mission7.Btn_GetPen");
-        Assert.False(m.m_Panel2.gameObject.activeSelf || Bag.ConatinsItem("M7Key"));
+        Assert.False(m.m_Panel2.gameObject.activeSelf || Bag.ContainsItem("M7Key"));
         // 书的号码首尾相接：52 43 断了，52 24 43 39 通
         Play("call Mission7.Btn_OpenBookShelf", "click m_Triggers[5]", "click m_Triggers[6]");
         Assert.False(((LockBase)m.m_PopBookShelf).m_Triggers[5].raycastTarget);
@@ -159,12 +159,12 @@ public class Mission5to8Tests : GameTest
         Play("call Mission7.Btn_OpenDesk", "drag Rocker 0 -60", "drag Rocker 60 0", "wait 1.2", "click Door", "call Mission7.Btn_Bed", "wait 0.7",
             "call Mission7.Btn_GetPillow", "click m_GetHandleTrigger", "click m_GetNailTrigger", "wait 0.6", "call Mission7.Btn_BedUp", "wait 0.7", "call Mission7.Btn_OpenPaint",
             "drag m_Paint 0 60", "drag m_Paint 0 -60", "click m_Nail", "wait 0.6", "click m_PopCloseMask", "call Mission7.Btn_InCylider", "wait 23");
-        Assert.True(m.m_StepNow == 13 && Bag.ConatinsItem("M7Pillow") && Bag.ConatinsItem("M7Block"));
+        Assert.True(m.m_StepNow == 13 && Bag.ContainsItem("M7Pillow") && Bag.ContainsItem("M7Block"));
         // 积木拆出钉子；回第一个房间拿钥匙
         Play("click M7Block", "call Window_Bag.Btn_BigIconClick", "wait 0.6", "call Mission7.Btn_Bed", "wait 0.7", "call Mission7.Btn_Back", "call Mission7.Btn_OpenDesk",
             "drag Rocker 0 60", "drag Rocker 60 0", "wait 1.2", "call Mission7.Btn_Up", "wait 0.6", "click m_GetKeyTrigger", "wait 0.6", "call Mission7.Btn_Desk", "wait 1",
             "call Mission7.Btn_OpenDesk", "drag Rocker 0 -60", "drag Rocker 60 0", "wait 1.2", "click Door");
-        Assert.True(m.m_StepNow == 15 && Bag.ConatinsItem("M7Key"));
+        Assert.True(m.m_StepNow == 15 && Bag.ContainsItem("M7Key"));
         Play("click M7Pillow", "call Mission7.Btn_WindowSide", "call Mission7.Btn_WindowSide", "wait 0.7", "click m_WindowOpen", "click m_WindowClose");
         Assert.Equal(LanguageManager.Instance.GetText("10081"), UIRoot.Instance.m_TopText.text);
         Assert.True(m.m_Cats2[4].activeSelf && m.m_StepNow == 16 && !m.m_PopWindow.gameObject.activeSelf);
@@ -205,20 +205,20 @@ public class Mission5to8Tests : GameTest
         Assert.True(screen.m_GetWines[2].enabled && screen.gameObject.activeSelf && !m.m_StepComplete[10]);
         Play("click m_PopCloseMask", "click GetM8Wine3", "wait 0.6", "click M8Wine1", "click m_SetWineTrigger");
         Assert.Equal(4, m.m_StepNow);
-        Assert.True(m.m_Angry.enabled && !Bag.ConatinsItem("M8Wine1") && !Bag.ConatinsItem("M8Paper"));
+        Assert.True(m.m_Angry.enabled && !Bag.ContainsItem("M8Wine1") && !Bag.ContainsItem("M8Paper"));
         Play("click M8Wine3", "click m_SetWineTrigger");
-        Assert.True(Bag.ConatinsItem("M8Paper") && Bag.ConatinsItem("M8BlueFlower") && m.m_StepComplete[4]);
+        Assert.True(Bag.ContainsItem("M8Paper") && Bag.ContainsItem("M8BlueFlower") && m.m_StepComplete[4]);
 
         Play("click GetM8FishRope", "wait 0.6", "click M8FishRope", "click m_FishRope", "wait 2", "click m_Plates[1]", "wait 0.6", "click M8Fish", "click SetM8Fish");
-        Assert.True(m.m_TV.enabled && !Bag.ConatinsItem("M8Fish") && m.m_StepNow == 9);
+        Assert.True(m.m_TV.enabled && !Bag.ContainsItem("M8Fish") && m.m_StepNow == 9);
 
         Play("click CubeDoor", "click m_Triggers[0]");
-        Assert.False(Bag.ConatinsItem("M8Poster"));
+        Assert.False(Bag.ContainsItem("M8Poster"));
         Play("click m_Triggers[4]");
-        Assert.True(Bag.ConatinsItem("M8Poster") && m.m_Pop8DoorLock.m_mainMagicCubes[4].sprite == m.m_Pop8DoorLock.m_ItemSprites[6]);
+        Assert.True(Bag.ContainsItem("M8Poster") && m.m_Pop8DoorLock.m_mainMagicCubes[4].sprite == m.m_Pop8DoorLock.m_ItemSprites[6]);
         Assert.Equal(10, m.m_StepNow);
         Play("click m_PopCloseMask", "click M8Poster", "click SetM8Poster");
-        Assert.True(Bag.ConatinsItem("M8Poster"));
+        Assert.True(Bag.ContainsItem("M8Poster"));
 
         Play("click Screen");
         Play(Press(1, 3, 1, 4));

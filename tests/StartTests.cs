@@ -62,7 +62,7 @@ public class StartTests : GameTest
 
         // 开着弹窗点关卡里的东西，点在遮罩上，关掉弹窗
         Play("click Robocon", "click GetM5Iron2");
-        Assert.False(robocon.gameObject.activeSelf || ui.m_PopCloseMask.enabled || Bag.ConatinsItem("M5Iron2"));
+        Assert.False(robocon.gameObject.activeSelf || ui.m_PopCloseMask.enabled || Bag.ContainsItem("M5Iron2"));
         Play("click Robocon");
         Bag.GetItem(GameDataManager.GetItemInfo("M6Control"), false);
         Play("click M6Control");

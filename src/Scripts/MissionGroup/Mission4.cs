@@ -29,7 +29,7 @@ public class Mission4 : MissionBase
         {
             StartCoroutine(Blink(m_Eyes[i]));
         }
-        m_Shake.rectTransform.DOShakePosition(0.2f, new Vector3(2, 2, 0), 10, 90, false, true).SetEase(Ease.Linear).SetLoops(-1); ;
+        m_Shake.rectTransform.DOShakePosition(0.2f, new Vector3(2, 2, 0), 10, 90, false, true).SetEase(Ease.Linear).SetLoops(-1);
     }
     public override void Init(MissionName Name)
     {

@@ -267,11 +267,11 @@ public class Window_Bag : WindowBase
             }
             else if (info.m_ItemType == ItemType.Combi)
             {
-                CSInfo cmobi;
+                CSInfo combi;
 
-                if (GetCombiInfo(info, out cmobi))
+                if (GetCombiInfo(info, out combi))
                 {
-                    CmobiOrSplit(cmobi, Item);
+                    CombiOrSplit(combi, Item);
                     CloseBig();
                     return;
                 }
@@ -351,7 +351,7 @@ public class Window_Bag : WindowBase
     /// </summary>
     /// <param name="ItemName"></param>
     /// <returns></returns>
-    public bool ConatinsItem(string ItemName)
+    public bool ContainsItem(string ItemName)
     {
         for (int i = 0; i < m_ItemList.Count; i++)
         {
@@ -560,7 +560,7 @@ public class Window_Bag : WindowBase
     /// </summary>
     /// <param name="CSInfo"></param>
     /// <param name="Item"></param>
-    private void CmobiOrSplit(CSInfo CSInfo, BagItem Item)
+    private void CombiOrSplit(CSInfo CSInfo, BagItem Item)
     {
         if (CSInfo.m_Part1Name.Equals(m_SelectedItem.m_Info.m_ItemName))
         {
@@ -601,12 +601,12 @@ public class Window_Bag : WindowBase
         if (m_SelectedItem.m_Info.m_ItemType == ItemType.Tip)
             return;
 
-        CSInfo cmobi;
+        CSInfo split;
 
-        if (!GetSplitInfo(out cmobi))
+        if (!GetSplitInfo(out split))
             return;
 
-        CmobiOrSplit(cmobi, m_SelectedItem);
+        CombiOrSplit(split, m_SelectedItem);
 
         CloseBig();
     }

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class AdManager : MonoBehaviour
@@ -15,9 +14,9 @@ public class AdManager : MonoBehaviour
 
 	private void Start()
 	{
-		this.selfClueAd_Image.gameObject.GetComponent<Button>().onClick.AddListener(new UnityAction(this.Btn_SelfCenterBanner));
-		this.selfBannerAd_Image.gameObject.GetComponent<Button>().onClick.AddListener(new UnityAction(this.Btn_SelfBottmBanner));
-		this.selfClueObj.gameObject.GetComponent<Button>().onClick.AddListener(new UnityAction(this.Btn_BgTouch));
+		this.selfClueAd_Image.gameObject.GetComponent<Button>().onClick.AddListener(this.Btn_SelfCenterBanner);
+		this.selfBannerAd_Image.gameObject.GetComponent<Button>().onClick.AddListener(this.Btn_SelfBottmBanner);
+		this.selfClueObj.gameObject.GetComponent<Button>().onClick.AddListener(this.Btn_BgTouch);
 		AdUtil.Instance.Init();
 	}
 
@@ -157,35 +156,35 @@ public class AdManager : MonoBehaviour
 	private void ShowSelfBottmBanner()
 	{
 		this.selfBannerAd_Image.SetActive(true);
-		int num = new global::System.Random().Next(0, this.m_BottmBannerSprite.Length);
-		this.selfBannerAd_Image.sprite = this.m_BottmBannerSprite[num];
-		this.BottmbannerIndex = num;
+		int index = new System.Random().Next(0, this.m_BottmBannerSprite.Length);
+		this.selfBannerAd_Image.sprite = this.m_BottmBannerSprite[index];
+		this.BottmbannerIndex = index;
 	}
 
 	private void ShowSelfCenterBanner()
 	{
 		this.selfClueAd_Image.gameObject.SetActive(true);
-		int num = new global::System.Random().Next(0, this.m_CenterBannerSprite.Length);
-		this.selfClueAd_Image.sprite = this.m_CenterBannerSprite[num];
-		this.CenterbannerIndex = num;
+		int index = new System.Random().Next(0, this.m_CenterBannerSprite.Length);
+		this.selfClueAd_Image.sprite = this.m_CenterBannerSprite[index];
+		this.CenterbannerIndex = index;
 	}
 
 	private void Btn_SelfBottmBanner()
 	{
-		string text = "https://play.google.com/store/apps/details?id=";
+		string url = "https://play.google.com/store/apps/details?id=";
 		if (this.BottmbannerIndex == 0)
 		{
-			text += "com.norvario.room17.ggplay";
+			url += "com.norvario.room17.ggplay";
 		}
 		else if (this.BottmbannerIndex == 1)
 		{
-			text += "com.norvario.room14.ggplay";
+			url += "com.norvario.room14.ggplay";
 		}
 		else if (this.BottmbannerIndex == 2)
 		{
-			text += "com.norvario.room12.ggplay";
+			url += "com.norvario.room12.ggplay";
 		}
-		Application.OpenURL(text);
+		Application.OpenURL(url);
 	}
 
 	private void Btn_SelfCenterBanner()

@@ -612,7 +612,7 @@ public class Mission7 : MissionBase
             SoundManager.Instance.PlayEffect(SoundName.effect_use);
             this.m_Bag.UseItem(true);
             this.m_SetPillow.enabled = true;
-            base.m_StepNow = 0x10;
+            base.m_StepNow = 16;
             return;
         }
         int i = 0;
@@ -832,7 +832,7 @@ public class Mission7 : MissionBase
                 this.m_RightRingTrans.DOAnchorPosY(400f, 0.45f, false).OnComplete(delegate {
                     this.m_WindowClose.enabled = false;
                     this.m_WindowOpen.enabled = true;
-                    base.m_StepNow = 0x11;
+                    base.m_StepNow = 17;
                     this.m_RightRingTrans.DOAnchorPosY(420f, 0.35f, false);
                 });
             }
@@ -876,7 +876,7 @@ public class Mission7 : MissionBase
                 {
                     this.m_WindowFrame.DOAnchorPosY(225f, 0.5f, false);
                     this.m_OutTrigger.raycastTarget = true;
-                    base.m_StepNow = 0x12;
+                    base.m_StepNow = 18;
                 }
             }
             else
@@ -895,7 +895,7 @@ public class Mission7 : MissionBase
             {
                 this.m_WindowFrame.DOAnchorPosY(225f, 0.5f, false);
                 this.m_OutTrigger.raycastTarget = true;
-                base.m_StepNow = 0x12;
+                base.m_StepNow = 18;
             }
         }
     }
@@ -907,7 +907,7 @@ public class Mission7 : MissionBase
         {
             this.m_WindowFrame.DOAnchorPosY(225f, 0.5f, false);
             this.m_OutTrigger.raycastTarget = true;
-            base.m_StepNow = 0x12;
+            base.m_StepNow = 18;
         }
     }
 

@@ -56,10 +56,10 @@ public class Pop3Exchange : LockSpriteBase {
 		}
 		else {
 			if (m_DrugSort[m_SelectIndex] == m_FishSort[index]) {
-				Sprite s = m_DrugsBig[m_SelectIndex].sprite;
-				Sprite s1 = m_FishsBig[index].sprite;
-				m_DrugsBig[m_SelectIndex].sprite = m_Drugs[m_SelectIndex].sprite = s1;
-				m_FishsBig[index].sprite = m_Fishs[index].sprite = s;
+				Sprite drugSprite = m_DrugsBig[m_SelectIndex].sprite;
+				Sprite fishSprite = m_FishsBig[index].sprite;
+				m_DrugsBig[m_SelectIndex].sprite = m_Drugs[m_SelectIndex].sprite = fishSprite;
+				m_FishsBig[index].sprite = m_Fishs[index].sprite = drugSprite;
 				m_Finish[m_SelectIndex] = !m_Finish[m_SelectIndex];
 				m_DrugsBig[m_SelectIndex].color = Color.white;
 				m_SelectIndex = -1;
@@ -116,10 +116,10 @@ public class Pop3Exchange : LockSpriteBase {
 		}
 		else {
 			if (m_DrugSort[index] == m_FishSort[m_SelectIndex]) {
-				Sprite s = m_DrugsBig[index].sprite;
-				Sprite s1 = m_FishsBig[m_SelectIndex].sprite;
-				m_DrugsBig[index].sprite = m_Drugs[index].sprite = s1;
-				m_FishsBig[m_SelectIndex].sprite = m_Fishs[m_SelectIndex].sprite = s;
+				Sprite drugSprite = m_DrugsBig[index].sprite;
+				Sprite fishSprite = m_FishsBig[m_SelectIndex].sprite;
+				m_DrugsBig[index].sprite = m_Drugs[index].sprite = fishSprite;
+				m_FishsBig[m_SelectIndex].sprite = m_Fishs[m_SelectIndex].sprite = drugSprite;
 				m_Finish[index] = !m_Finish[index];
 				m_FishsBig[m_SelectIndex].color = Color.white;
 				m_SelectIndex = -1;

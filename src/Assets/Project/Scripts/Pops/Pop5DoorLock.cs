@@ -10,11 +10,11 @@ public class Pop5DoorLock : LockRotateBase {
 		SoundManager.Instance.PlayEffect(SoundName.effect_doorOpen);
 	}
 	public override void Btn_TriggerClick(int index) {
-		int index2 = (index + 1) % m_Triggers.Length;
-		m_MyKey[index] = (m_MyKey[index] += 1) % m_MaxKey;
-		m_MyKey[index2] = (m_MyKey[index2] + m_LinkValue[index] + m_MaxKey) % m_MaxKey;
+		int linkIndex = (index + 1) % m_Triggers.Length;
+		m_MyKey[index] = (m_MyKey[index] + 1) % m_MaxKey;
+		m_MyKey[linkIndex] = (m_MyKey[linkIndex] + m_LinkValue[index] + m_MaxKey) % m_MaxKey;
 		m_Trans[index].DORotate(new Vector3(0, 0, m_Power), 0.1f, RotateMode.LocalAxisAdd);
-		m_Trans[index2].DORotate(new Vector3(0, 0, m_Power * m_LinkValue[index]), 0.1f, RotateMode.LocalAxisAdd);
+		m_Trans[linkIndex].DORotate(new Vector3(0, 0, m_Power * m_LinkValue[index]), 0.1f, RotateMode.LocalAxisAdd);
 		for (int i = 0; i < m_MyKey.Length; i++) {
 			if (m_MyKey[i] != m_Key[i]) {
 				return;

@@ -37,7 +37,7 @@ public class Panel4Fight : PanelBase {
 		base.Open();
 		m_FailedTimes = 0;
 		m_Timer = 0f;
-		m_TimeNow = 20;
+		m_TimeNow = m_TimeMax;
 		m_TimeSlider.value = 1;
 		for (int i = 0; i < m_Hearts.Length; i++) {
 			m_Hearts[i].color = Color.white;

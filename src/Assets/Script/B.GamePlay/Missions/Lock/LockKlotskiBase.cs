@@ -115,7 +115,7 @@ public class LockKlotskiBase : LockBase
                     tempBottomY--;
                 }
             }
-            int tempZ = Item.m_PosY;
+            int tempTopY = Item.m_PosY;
             for (int i = Item.m_PosY + Item.m_SizeY; i < m_CheckBoard.GetLength(1); i++)
             {
                 if (m_CheckBoard[Item.m_PosX, i] == 1)
@@ -124,10 +124,10 @@ public class LockKlotskiBase : LockBase
                 }
                 else
                 {
-                    tempZ++;
+                    tempTopY++;
                 }
             }
-            minY = trans.anchoredPosition.y - (tempZ - Item.m_PosY) * m_GridSize;
+            minY = trans.anchoredPosition.y - (tempTopY - Item.m_PosY) * m_GridSize;
             maxY = trans.anchoredPosition.y + (Item.m_PosY - tempBottomY) * m_GridSize;
         }
         else
