@@ -36,7 +36,7 @@ public class WindowManager : MonoBehaviour
             }
 
             rWindow = GameObject.Instantiate(rWindowPrefab).GetComponent<WindowBase>();
-            rWindow.transform.SetParent(UIRoot.Instance.m_WindowPanels[(int)rWindow.m_Depth],false);
+            rWindow.transform.SetParent(UIRoot.Instance.m_WindowPanels[rWindow.m_Depth],false);
             m_WindowDic.Add(Name, rWindow);
             rWindow.Init(Name);
         }

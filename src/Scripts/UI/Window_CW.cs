@@ -273,7 +273,7 @@ public class Window_CW : WindowBase
             WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store);
         };
     }
-    public void GoShopYes(Action m_CloseCallBack)
+    public void GoShopYes(Action CloseCallBack)
     {
         m_CWTitleText.SetText(TextID.TipNotEnough);
         m_CWContent.SetText(TextID.ShopContent);
@@ -282,7 +282,7 @@ public class Window_CW : WindowBase
 
         m_YesCallback = () =>
         {
-            WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store).m_CloseCallBack =m_CloseCallBack;
+            WindowManager.Instance.OpenWindow<Window_Store>(WindowName.Window_Store).m_CloseCallBack =CloseCallBack;
         };
     }
 }

@@ -94,7 +94,7 @@ public class Window_Result : WindowBase
         m_ResultGos[0].SetActive(false);
         SoundManager.Instance.PlayEffect(SoundName.effect_failed);
         
-        if ((int)MissionManager.Instance.m_MissionNow.m_MissionName != 0)
+        if (MissionManager.Instance.m_MissionNow.m_MissionName != MissionName.MissionBegin)
         {
             GameDataManager.failureCount++;
             if (GameDataManager.failureCount >= 3)
